@@ -1,0 +1,4 @@
+namespace At.Soldera.Sms2.Shared.Utils.LateBinding
+{
+    public delegate void FieldSetterDelegate(ref object instance, object value);
+}

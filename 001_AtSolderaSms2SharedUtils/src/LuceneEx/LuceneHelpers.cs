@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Lucene.Net.Analysis;
+using Lucene.Net.Analysis.Standard;
+using Lucene.Net.Documents;
+using Lucene.Net.Search;
+using Lucene.Net.Index;
+using Lucene.Net.Util;
+using Lucene.Net.QueryParsers;
+
+using At.Soldera.Sms2.Shared.Utils.Extensions;
+using At.Soldera.Sms2.Shared.Utils.LateBinding;
+
+namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
+{
+    public static class LuceneHelpers
+    {
+        public static readonly Lucene.Net.Util.Version LuceneVersion = Lucene.Net.Util.Version.LUCENE_30;
+        public static readonly string NaturalFormat = "0000000000000#";
+
+        private static readonly Analyzer analyzer = new WhitespaceAnalyzer();
+
+        public static Analyzer Analyzer
+        {
+            get
+            {
+                return analyzer;
+            }
+        }
+
+        public static readonly string DummyField = "dummy";
+        public static readonly string DummyValue = "d";
+        public static readonly string DummyQuery = string.Format("({0}:{1})", DummyField, DummyValue);
+
+        public static QueryParser CreateParser()
+        {
+            var parser = new QueryParser(LuceneVersion, "String Query", Analyzer);
+            parser.AllowLeadingWildcard = true;
+            parser.LowercaseExpandedTerms = true;
+            return parser;
+        }
+        #region from IndexTypeSettings
+        public static bool IsNatural(this Type type)
+        {
+            return (
+                type == typeof(byte)
+                || type == typeof(short)
+                || type == typeof(int)
+                || type == typeof(long)
+                || type == typeof(ushort)
+                || type == typeof(uint)
+                || type == typeof(ulong)
+            );
+        }
+
+        public static List<IndexingAction<T>> ToIndexingActions<T>(this IDictionary<string, IndexFieldSettings> settings)
+        {
+            var actions = new List<IndexingAction<T>>();
+
+            foreach (var propertyInfo in settings)
+            {
+                Action<T, Document, string, bool> function = null;
+                string name = propertyInfo.Value.Name;
+                bool sort = propertyInfo.Value.SearchType.HasFlag(IndexSearchTypes.Sort);
+
+                if (propertyInfo.Value.SearchType.HasFlag(IndexSearchTypes.Key))
+                {
+                    function = AddKeyString;
+                }
+                else if (propertyInfo.Value.SearchType.HasFlag(IndexSearchTypes.Exact) || propertyInfo.Value.SearchType.HasFlag(IndexSearchTypes.FullText))
+                {
+                    if (propertyInfo.Value.ValueType.IsNatural())
+                    {
+                        function = AddIndexNatural<T>;
+                    }
+                    else
+                    {
+                        function = AddIndexString<T>;
+                    }
+                }
+
+                if (function != null)
+                {
+                    actions.Add(new IndexingAction<T>(function, name, sort));
+                }
+            }
+
+            return actions;
+        }
+
+        public static void AddKeyString<T>(this T item, Document doc, string name, bool sort)
+        {
+            var value = LateBindingCache.Instance.GetProperty<string>(item, name) ?? string.Empty;
+            var valueString = value;
+            var idxName = name.ToLower();
+            doc.AddIndexKey(idxName, valueString);
+        }
+
+        public static void AddIndexString<T>(this T item, Document doc, string name, bool sort)
+        {
+            var value = LateBindingCache.Instance.GetProperty<string>(item, name) ?? string.Empty;
+            var valueString = value.ToLower();
+            var idxName = name.ToLower();
+            doc.AddIndexValue(idxName, valueString.Replace(" ", string.Empty));
+            if (sort)
+            {
+                doc.AddSort(string.Format("{0}_sort", idxName), valueString);
+            }
+        }
+
+        public static void AddIndexNatural<T>(this T item, Document doc, string name, bool sort)
+        {
+            var value = LateBindingCache.Instance.GetProperty<long>(item, name);
+            var valueString = value.ToString();
+            var rangeString = value.ToString(NaturalFormat);
+            var idxName = name.ToLower();
+            var idxNameRange = string.Format("{0}_range", idxName);
+            doc.AddIndexValue(idxName, valueString);
+            doc.AddIndexValue(idxNameRange, rangeString);
+            if (sort)
+            {
+                doc.AddSort(string.Format("{0}_sort", idxName), valueString);
+            }
+        }
+        #endregion
+
+        public static Filter ToFilter(this CriterionBase criterion)
+        {            
+            if (criterion == null)
+            {
+                return null;
+            }
+
+            var filter = Filter.Create();
+            
+            if (criterion is ConjunctionCriterion)
+            {
+                filter.And().AddRange(((JunctionCriterion)criterion).Criteria);
+            }
+            else if (criterion is DisjunctionCriterion)
+            {
+                filter.Or().AddRange(((JunctionCriterion)criterion).Criteria);
+            }
+            else if (criterion is FilterCriterion)
+            {
+                filter.RootCriterion = (CriterionBase)criterion;
+            }
+            else
+            {
+                throw new InvalidOperationException();
+            }
+
+            filter.IsRoot = true;
+            return filter;
+        }
+
+        public static CriterionBase ToCriterion(this BooleanQuery query, bool caseSensitive = false)
+        {
+            if (query.Clauses.Count == 1)
+            {
+                return query.Clauses.First().ToCriterion(caseSensitive);
+            }
+
+            var result = Logical.And();
+            query.Clauses.ForEach(i => result.Add(i.ToCriterion(caseSensitive)));
+            return result;
+        }
+
+
+        public static CriterionBase ToCriterion(this BooleanClause clause, bool caseSensitive = false)
+        {
+            HashSet<Term> terms;
+            terms = new HashSet<Term>();
+            clause.Query.ExtractTerms(terms);
+            if (terms.Count == 1)
+            {
+                Term term = terms.First();
+                if (!caseSensitive || term.Field.Equals("dummy", StringComparison.OrdinalIgnoreCase))
+                {
+                    return Criterion.Exact(term.Field, term.Text);
+                }
+                else
+                {
+                    return Criterion.CaseSensitiveExact(term.Field, term.Text);
+                }
+            }
+
+            else
+            {
+                var result = Logical.Or();
+                terms.ForAll(i =>
+                {
+                    ExactCriterion txt;
+                    if (!caseSensitive || i.Field.Equals("dummy", StringComparison.OrdinalIgnoreCase))
+                    {
+                        txt = Criterion.Exact(i.Field, i.Text);
+                    } else
+                    {
+                        txt = Criterion.CaseSensitiveExact(i.Field, i.Text);
+                    }
+                    result.Add(txt);
+
+                    
+                }
+                );
+                return result;
+            }
+        }
+
+
+        static char cacheIdDelimiter = '÷';
+
+
+        public static string ToRedisCacheId(this string luceneId)
+        {
+            return luceneId.Replace(cacheIdDelimiter, '~');
+        }
+        public static IEnumerable<string> ToRedisCacheIds(this IEnumerable<string> luceneIds)
+        {
+            return luceneIds.Select(i => i.ToRedisCacheId());
+        }
+        public static string ToLuceneCacheId(this string redisId)
+        {
+            return redisId.Replace('~', cacheIdDelimiter).Replace('/', cacheIdDelimiter);
+        }
+
+        public static IEnumerable<string> ToLuceneCacheIds(this IEnumerable<string> redisIds)
+        {
+            return redisIds.Select(i => i.ToLuceneCacheId());
+        }
+
+
+        private static void AddIndexValue(this Document doc, string idxName, string value)
+        {
+            doc.Add(new Field(idxName, value, Field.Store.NO, Field.Index.ANALYZED));
+        }
+
+        private static void AddIndexKey(this Document doc, string idxName, string value)
+        {
+            doc.Add(new Field(idxName, value, Field.Store.YES, Field.Index.NOT_ANALYZED));
+        }
+
+        private static void AddSort(this Document doc, string idxName, string value)
+        {
+            doc.Add(new Field(idxName, value, Field.Store.NO, Field.Index.NOT_ANALYZED_NO_NORMS));
+        }
+
+    }
+}

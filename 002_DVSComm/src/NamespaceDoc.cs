@@ -1,0 +1,9 @@
+namespace Dvs.Comm
+{
+    /// <summary>
+    /// The Dvs.Comm namespace contains all Dvs communication related classes
+    /// </summary>
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+
+namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
+{
+    public class SessionAuthenticationError
+    {
+        public SessionAuthenticationError()
+        {
+        }
+
+        public SessionAuthenticationError(string message, string method, SessionCheckResult result)
+        {
+            SessionCheckResult = result;
+            MethodName = method;
+        }
+
+        [DataMemberAttribute]
+        public SessionCheckResult SessionCheckResult { get; set; }
+
+        [DataMemberAttribute]
+        public string MethodName { get; set; }
+    }
+}

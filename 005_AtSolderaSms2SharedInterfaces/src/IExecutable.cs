@@ -1,0 +1,7 @@
+namespace At.Soldera.Sms2.Shared.Interfaces
+{
+    public interface IExecutable<T>
+    {
+        T Execute();
+    }
+}
