@@ -339,6 +339,8 @@ namespace Dvs.Comm
         public LSS_T_Message(DVS_T_Message_Type MsgType)
         {
             this.Header = new LSS_T_Message_Header();
+            this.Header.Message_Type = LSS_T_Message_Type.MSG_DVS_INTERNAL;
+            this.Data.DvsInternal.MessageType = MsgType;
         }
 
         public LSS_T_Message(Byte[] data)

@@ -111,7 +111,7 @@ namespace At.Soldera.Sms2.Shared.Base
             }
         }
 
-        public static DateTimeWithTimeZoneInfo Now => new DateTimeWithTimeZoneInfo(DateTime.UtcNow);
+        public static DateTimeWithTimeZoneInfo Now => new DateTimeWithTimeZoneInfo(DateTime.Now);
 
         public static DateTimeWithTimeZoneInfo MinValue => minValue;
 
@@ -185,12 +185,12 @@ namespace At.Soldera.Sms2.Shared.Base
 
         public static DateTimeWithTimeZoneInfo operator +(DateTimeWithTimeZoneInfo d, TimeSpan t)
         {
-            return new DateTimeWithTimeZoneInfo(d.utcTime + t, d.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(d.utcTime + t, d.timezoneUtcOffset, d.dst);
         }
 
         public static DateTimeWithTimeZoneInfo operator -(DateTimeWithTimeZoneInfo d, TimeSpan t)
         {
-            return new DateTimeWithTimeZoneInfo(d.utcTime - t, d.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(d.utcTime - t, d.timezoneUtcOffset, d.dst);
         }
 
         public static TimeSpan operator -(DateTimeWithTimeZoneInfo d1, DateTimeWithTimeZoneInfo d2)
@@ -270,47 +270,47 @@ namespace At.Soldera.Sms2.Shared.Base
 
         public DateTimeWithTimeZoneInfo Add(TimeSpan ts)
         {
-            return new DateTimeWithTimeZoneInfo(this.utcTime.Add(ts), this.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(this.utcTime.Add(ts), this.timezoneUtcOffset, this.dst);
         }
 
         public DateTimeWithTimeZoneInfo AddDays(double days)
         {
-            return new DateTimeWithTimeZoneInfo(this.utcTime.AddDays(days), this.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(this.utcTime.AddDays(days), this.timezoneUtcOffset, this.dst);
         }
 
         public DateTimeWithTimeZoneInfo AddMonths(int months)
         {
-            return new DateTimeWithTimeZoneInfo(this.utcTime.AddMonths(months), this.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(this.utcTime.AddMonths(months), this.timezoneUtcOffset, this.dst);
         }
 
         public DateTimeWithTimeZoneInfo AddHours(double hours)
         {
-            return new DateTimeWithTimeZoneInfo(this.utcTime.AddHours(hours), this.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(this.utcTime.AddHours(hours), this.timezoneUtcOffset, this.dst);
         }
 
         public DateTimeWithTimeZoneInfo AddMinutes(double minutes)
         {
-            return new DateTimeWithTimeZoneInfo(this.utcTime.AddMinutes(minutes), this.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(this.utcTime.AddMinutes(minutes), this.timezoneUtcOffset, this.dst);
         }
 
         public DateTimeWithTimeZoneInfo AddSeconds(double seconds)
         {
-            return new DateTimeWithTimeZoneInfo(this.utcTime.AddSeconds(seconds), this.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(this.utcTime.AddSeconds(seconds), this.timezoneUtcOffset, this.dst);
         }
 
         public DateTimeWithTimeZoneInfo AddMilliseconds(double millisecs)
         {
-            return new DateTimeWithTimeZoneInfo(this.utcTime.AddMilliseconds(millisecs), this.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(this.utcTime.AddMilliseconds(millisecs), this.timezoneUtcOffset, this.dst);
         }
 
         public DateTimeWithTimeZoneInfo AddYears(int years)
         {
-            return new DateTimeWithTimeZoneInfo(this.utcTime.AddYears(years), this.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(this.utcTime.AddYears(years), this.timezoneUtcOffset, this.dst);
         }
 
         public DateTimeWithTimeZoneInfo AddTicks(long ticks)
         {
-            return new DateTimeWithTimeZoneInfo(this.utcTime.AddTicks(ticks), this.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(this.utcTime.AddTicks(ticks), this.timezoneUtcOffset, this.dst);
         }
 
         public int CompareTo(object value)
@@ -338,7 +338,7 @@ namespace At.Soldera.Sms2.Shared.Base
 
         public int CompareTo(DateTime value)
         {
-            return this.utcTime.CompareTo(value);
+            return this.utcTime.CompareTo(value.ToUniversalTime());
         }
 
         [System.Security.SecuritySafeCritical]
@@ -568,7 +568,7 @@ namespace At.Soldera.Sms2.Shared.Base
             return string.Format(
                 CultureInfo.InvariantCulture,
                 "{0}|{1}{2}|{3}",
-                this.utcTime.ToString("yyyy-MM-dd'T'HH:mm:ss.fffffff"),
+                this.utcTime.ToString("yyyy-MM-dd'T'HH:mm:ss.fffffff", CultureInfo.InvariantCulture),
                 this.timezoneUtcOffset.CompareTo(TimeSpan.Zero) > 0 ? "+" : "-",
                 this.timezoneUtcOffset.ToString("hhmm"),
                 this.dst ? "S" : "W");
