@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using CSharpTest.Net.Collections;
 using System.Linq;
 using System.Security.Cryptography;
 using ServiceStack.Common.Extensions;
-using ServiceStack.CacheAccess.Providers;
 using ServiceStack.Text;
 
 namespace At.Soldera.Sms2.Shared.Utils.Extensions

@@ -1,4 +1,3 @@
-using At.Soldera.Sms2.Shared.Utils.LateBinding.ReflectionMagic;
 
 using System.Collections.Concurrent;
 using System.Reflection.Emit;

@@ -26,7 +26,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
             Culture = culture ?? new CultureInfo("de-AT");
         }
 
-        public IndexTypeSettings(Type targetType, SortOrder sortOrder) : this(targetType, null)
+        public IndexTypeSettings(Type targetType, SortOrder sortOrder) : this(targetType, (CultureInfo)null)
         {
             DefaultSortOrder = sortOrder;
         }

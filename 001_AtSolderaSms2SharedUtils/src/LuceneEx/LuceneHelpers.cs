@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Lucene.Net.Analysis;
-using Lucene.Net.Analysis.Standard;
+using Lucene.Net.Analysis.Core;
 using Lucene.Net.Documents;
 using Lucene.Net.Search;
 using Lucene.Net.Index;
 using Lucene.Net.Util;
-using Lucene.Net.QueryParsers;
+using Lucene.Net.QueryParsers.Classic;
 
 using At.Soldera.Sms2.Shared.Utils.Extensions;
 using At.Soldera.Sms2.Shared.Utils.LateBinding;
@@ -17,10 +17,10 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
 {
     public static class LuceneHelpers
     {
-        public static readonly Lucene.Net.Util.Version LuceneVersion = Lucene.Net.Util.Version.LUCENE_30;
+        public static readonly LuceneVersion LuceneVersion = LuceneVersion.LUCENE_48;
         public static readonly string NaturalFormat = "0000000000000#";
 
-        private static readonly Analyzer analyzer = new WhitespaceAnalyzer();
+        private static readonly Analyzer analyzer = new WhitespaceAnalyzer(LuceneVersion);
 
         public static Analyzer Analyzer
         {
@@ -164,7 +164,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
             }
 
             var result = Logical.And();
-            query.Clauses.ForEach(i => result.Add(i.ToCriterion(caseSensitive)));
+            query.Clauses.ForAll(i => result.Add(i.ToCriterion(caseSensitive)));
             return result;
         }
 
@@ -231,6 +231,34 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
             return redisIds.Select(i => i.ToLuceneCacheId());
         }
 
+
+        /// <summary>The files of the index store by name, a byte form of the in-memory index.</summary>
+        public static Dictionary<string, byte[]> ToFiles(this Lucene.Net.Store.Directory store)
+        {
+            var files = new Dictionary<string, byte[]>();
+            foreach (var name in store.ListAll())
+            {
+                using (var input = store.OpenInput(name, Lucene.Net.Store.IOContext.READ_ONCE))
+                {
+                    var bytes = new byte[input.Length];
+                    input.ReadBytes(bytes, 0, bytes.Length);
+                    files[name] = bytes;
+                }
+            }
+            return files;
+        }
+
+        /// <summary>Writes the files of <see cref="ToFiles"/> into the index store.</summary>
+        public static void CopyFiles(this IDictionary<string, byte[]> files, Lucene.Net.Store.Directory store)
+        {
+            foreach (var file in files)
+            {
+                using (var output = store.CreateOutput(file.Key, Lucene.Net.Store.IOContext.DEFAULT))
+                {
+                    output.WriteBytes(file.Value, file.Value.Length);
+                }
+            }
+        }
 
         private static void AddIndexValue(this Document doc, string idxName, string value)
         {

@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using At.Soldera.Sms2.Shared.Base;
-using At.Soldera.Sms2.Shared.Base.Domain.Flow;
 using At.Soldera.Sms2.Shared.Utils.Extensions;
 using At.Soldera.Sms2.Shared.Utils.Extensions.Serialization;
 using At.Soldera.Sms2.Shared.Utils.Extensions.Sys;
@@ -59,7 +58,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
             // create index store
             Store = new RAMDirectory();
             // create index writer
-            Writer = new IndexWriter(Store, LuceneHelpers.Analyzer, true, IndexWriter.MaxFieldLength.LIMITED);
+            Writer = new IndexWriter(Store, new IndexWriterConfig(LuceneHelpers.LuceneVersion, LuceneHelpers.Analyzer) { OpenMode = OpenMode.CREATE });
             // prepare for search etc
             ResetIndex();
 
@@ -197,14 +196,13 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
 
                     if (data != null) {
                         // need to clear current index early
-                        Logger.InfoFormatFast("ReaderCount: {0}, SearcherCount: {1}", this.GetDocumentCount(), this.Searcher.MaxDoc);
+                        Logger.InfoFormatFast("ReaderCount: {0}, SearcherCount: {1}", this.GetDocumentCount(), this.Searcher.IndexReader.MaxDoc);
 
                         // dispose of old in-memory data stores
                         if (!isMaster) {
                             this.CurrentFilter = null;
                             this.Hits = null;
 
-                            this.Searcher.DisposeOf();
                             this.Reader.DisposeOf();
                             this.Writer.DisposeOf();
 
@@ -212,17 +210,14 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
                             this.Store = new RAMDirectory();
                         }
                         // unpack data
-                        var ms = data.FromBin<RAMDirectory>();
-
-                        Directory.Copy(ms, this.Store, true);
+                        data.FromBin<Dictionary<string, byte[]>>().CopyFiles(this.Store);
 
                         if (!isMaster)
                             // create index writer
-                            this.Writer = new IndexWriter(this.Store, LuceneHelpers.Analyzer, true,
-                                                          IndexWriter.MaxFieldLength.LIMITED);
+                            this.Writer = new IndexWriter(this.Store, new IndexWriterConfig(LuceneHelpers.LuceneVersion, LuceneHelpers.Analyzer));
                         this.ResetSearch();
 
-                        Logger.InfoFormatFast("ReaderCount: {0}, SearcherCount: {1}", this.GetDocumentCount(), this.Searcher.MaxDoc);
+                        Logger.InfoFormatFast("ReaderCount: {0}, SearcherCount: {1}", this.GetDocumentCount(), this.Searcher.IndexReader.MaxDoc);
                     } else
                         Logger.WarnFast("Lucene index data is null");
                 }
@@ -296,7 +291,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
         protected virtual Sort CreateSort(ISortOrder sorting) {
             var culture = this.IndexInfo.Culture ?? CultureInfo.CurrentUICulture;
             var sort = new Sort(sorting.SortFields
-                                       .Select(i => new SortField(i.ToLuceneString(), culture,
+                                       .Select(i => new SortField(i.ToLuceneString(), SortFieldType.STRING,
                                                                   i.Direction.ToLuceneSort()))
                                        .ToArray());
 
@@ -311,8 +306,8 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
 
             try {
                 if(this.Store != null) {
-                    using(var tmp = IndexReader.Open(this.Store, true))
-                        docCnt = tmp.NumDocs();
+                    using(var tmp = DirectoryReader.Open(this.Store))
+                        docCnt = tmp.NumDocs;
                 }
             } catch {
                 docCnt = 0;
@@ -348,17 +343,17 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
             // get type for field
             if(this.IndexInfo.FieldInfos.TryGetValue(sort.Name.ToLower(), out tmp)) {
                 if(tmp.ValueType == typeof(short))
-                    sortableCol = SortField.SHORT;
+                    sortableCol = (int)SortFieldType.INT16;
                 else if(tmp.ValueType == typeof(int))
-                    sortableCol = SortField.INT;
+                    sortableCol = (int)SortFieldType.INT32;
                 else if(tmp.ValueType == typeof(long))
-                    sortableCol = SortField.LONG;
+                    sortableCol = (int)SortFieldType.INT64;
                 else if(tmp.ValueType == typeof(float))
-                    sortableCol = SortField.FLOAT;
+                    sortableCol = (int)SortFieldType.SINGLE;
                 else if((tmp.ValueType == typeof(double)) || (tmp.ValueType == typeof(decimal)))
-                    sortableCol = SortField.DOUBLE;
-                else sortableCol = SortField.STRING;
-            } else sortableCol = SortField.STRING;
+                    sortableCol = (int)SortFieldType.DOUBLE;
+                else sortableCol = (int)SortFieldType.STRING;
+            } else sortableCol = (int)SortFieldType.STRING;
 
             return sortableCol;
         }
@@ -377,10 +372,9 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
         /// </summary>
         protected virtual void ResetIndex() {
             lock(this.Sync) {
-                this.Searcher.DisposeOf();
                 this.Writer.DeleteAll();
                 this.Writer.Commit();
-                this.Writer.Optimize(true);
+                this.Writer.ForceMerge(1, true);
 
                 this.ResetSearch(false);
             }
@@ -409,13 +403,12 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
                                                                        this.AddDocuments(this.Writer, added);
                                                                        this.DeleteDocuments(this.Writer, deleted);
                                                                        this.UpdateDocuments(this.Writer, modified);
-                                                                       this.Writer.Optimize(true);
-                                                                       this.Writer.Flush(true, true, true);
+                                                                       this.Writer.ForceMerge(1, true);
                                                                        this.Writer.Commit();
 
                                                                        this.ResetSearch();
 
-                                                                       Logger.InfoFormatFast("ReaderCount: {0}, SearcherCount: {1}", this.GetDocumentCount(), this.Searcher.MaxDoc);
+                                                                       Logger.InfoFormatFast("ReaderCount: {0}, SearcherCount: {1}", this.GetDocumentCount(), this.Searcher.IndexReader.MaxDoc);
                                                                    }
                                                                }
                                                                return;
@@ -647,9 +640,9 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
             try {
                 // write index to byte array
                 lock(this.Sync) {
-                    result = compressed ? this.Store.ToBin(CompressionType.GZip) : this.Store.ToBin(CompressionType.None);
+                    result = compressed ? this.Store.ToFiles().ToBin(CompressionType.GZip) : this.Store.ToFiles().ToBin(CompressionType.None);
 
-                    Logger.InfoFormatFast("ReaderCount: {0}, SearcherCount: {1}", this.GetDocumentCount(), this.Searcher.MaxDoc);
+                    Logger.InfoFormatFast("ReaderCount: {0}, SearcherCount: {1}", this.GetDocumentCount(), this.Searcher.IndexReader.MaxDoc);
                 }
             } catch(Exception ex) {
                 Logger.ErrorFast("Exception serializing index.", ex);
@@ -671,10 +664,9 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
 
             // clean up old objects
             this.Reader.DisposeOf();
-            this.Searcher.DisposeOf();
 
             // build reader/searcher
-            this.Reader = IndexReader.Open(this.Store, false);
+            this.Reader = DirectoryReader.Open(this.Store);
             this.Searcher = new IndexSearcher(this.Reader);
 
             // warm up the searcher with a first query

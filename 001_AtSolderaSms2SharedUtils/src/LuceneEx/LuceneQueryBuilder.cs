@@ -3,7 +3,7 @@ using System.Linq;
 
 using Lucene.Net.Search;
 using Lucene.Net.Index;
-using Lucene.Net.QueryParsers;
+using Lucene.Net.QueryParsers.Classic;
 
 using At.Soldera.Sms2.Shared.Utils.Extensions;
 
@@ -161,11 +161,11 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
                 var lowerString = long.Parse(filter.Lower).ToString("0000000000000#");
                 var upperString = long.Parse(filter.Upper).ToString("0000000000000#");
                 var rangeString = string.Format("{0}_range", filter.Name.ToLower());
-                return new TermRangeQuery(rangeString, lowerString, upperString, true, true);
+                return TermRangeQuery.NewStringRange(rangeString, lowerString, upperString, true, true);
             }
             else
             {
-                return new TermRangeQuery(filter.Name.ToLower(), filter.Lower.ToLower(), filter.Upper.ToLower(), true, true);
+                return TermRangeQuery.NewStringRange(filter.Name.ToLower(), filter.Lower.ToLower(), filter.Upper.ToLower(), true, true);
             }
         }
         

@@ -16,12 +16,12 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
 
         public static SortOrder OrderBy(string[] names)
         {
-            return new SortOrder(names.Select(i => new SortAscending(i)));
+            return new SortOrder().AddRange(names.Select(i => new SortAscending(i)));
         }
 
         public static SortOrder OrderByDesc(string[] names)
         {
-            return new SortOrder(names.Select(i => new SortDescending(i)));
+            return new SortOrder().AddRange(names.Select(i => new SortDescending(i)));
         }
 
         public static SortOrder OrderBy(this SortOrder clause, string name)

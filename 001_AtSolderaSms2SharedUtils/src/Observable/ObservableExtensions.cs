@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Concurrency;
+using System.Reactive.Concurrency;
+using System.Reactive.Linq;
 
 namespace At.Soldera.Sms2.Shared.Utils.Observable
 {
@@ -16,8 +17,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Observable
         {
             var observable = refreshTimeSpan == null || refreshTimeSpan.Value <= TimeSpan.Zero
                 ? source.Select(args => { var list = new List<T>(); list.Add(args); return list; })
-                : source.ObserveOn(Scheduler.ThreadPool)
-                        .BufferWithTime(refreshTimeSpan.Value);
+                : source.ObserveOn(ThreadPoolScheduler.Instance)
+                        .Buffer(refreshTimeSpan.Value);
 
             return observable.Where(list => list != null && list.Count > 0);
         }

@@ -11,7 +11,6 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
     using System.Diagnostics.CodeAnalysis;
     using System.Threading.Tasks;
 
-    using Authentication.Models;
 
     using Extensions;
 

@@ -11,6 +11,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization
         private readonly DataPageKey dataPageKey;
         private bool disposed;
         public int PageLenth { get; private set; }
+        public int PageIndex { get { return this.dataPageKey.PageIndex; } }
 
         public DataPage(DataPageKey dataPageKey, int offset, int pageLength)
         {

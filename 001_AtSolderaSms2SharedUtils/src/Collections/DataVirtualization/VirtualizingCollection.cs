@@ -60,7 +60,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization
         private IDisposable virtualCollectionChangedSubscription;
         protected readonly IVirtualizedData<T> VirtualizedData;
         private readonly int pageSize;
-        private DeferObservable<IEvent<VirtualCollectionChangedEventArgs>> deferObservable;
+        private DeferObservable<System.Reactive.EventPattern<VirtualCollectionChangedEventArgs>> deferObservable;
 
         protected Dispatcher Dispatcher { get; private set; }
 
@@ -76,11 +76,11 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization
             // Falls back to the dispatcher of the constructing thread, so all cache work runs on
             // the thread that built the collection unless one is passed in.
             Dispatcher = dispatcher ?? Dispatcher.CurrentDispatcher;
-            // The source event is bound by name through Observable.FromEvent, and every
+            // The source event is bound by name through Observable.FromEventPattern, and every
             // notification passes through the deferring wrapper before reaching
             // HandleVirtualizedCollectionChanged; the wrapper is kept so DeferRefresh can hand out
             // its handle.
-            virtualCollectionChangedSubscription = (deferObservable = System.Linq.Observable.FromEvent<VirtualCollectionChangedEventArgs>(VirtualizedData, "VirtualCollectionChanged").ObservableDefer()).Subscribe(i =>
+            virtualCollectionChangedSubscription = (deferObservable = System.Reactive.Linq.Observable.FromEventPattern<VirtualCollectionChangedEventArgs>(VirtualizedData, "VirtualCollectionChanged").ObservableDefer()).Subscribe(i =>
             {
                 HandleVirtualizedCollectionChanged(i.EventArgs);
             });

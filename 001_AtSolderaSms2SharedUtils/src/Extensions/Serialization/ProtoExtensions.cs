@@ -7,6 +7,8 @@ using ProtoBuf;
 
 namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
 {
+    using Serializer = ProtoBuf.Serializer;
+
     public static class ProtoExtensions
     {
         private static readonly Encoding BinEncoding = Encoding.GetEncoding(1252);
