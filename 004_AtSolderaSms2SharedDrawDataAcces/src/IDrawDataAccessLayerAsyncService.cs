@@ -1,4 +1,3 @@
-using At.Soldera.Sms2.Shared.DynamicObjects;
 using System.Collections.Generic;
 using System.ServiceModel;
 

@@ -18,13 +18,6 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
         SessionCheckOk
     }
 
-    public enum XmlImportState
-    {
-        Created,
-        Running,
-        Ended
-    }
-
     public enum ImportType
     {
         GRAFIK_IMPORT = 22,

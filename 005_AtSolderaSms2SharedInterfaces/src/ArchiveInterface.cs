@@ -7,7 +7,6 @@ using At.Soldera.Sms2.Shared.Interfaces.Exceptions;
 using At.Soldera.Sms2.Shared.Utils.WCF;
 using At.Soldera.Sms2.Shared.DynamicObjects.Message;
 using At.Soldera.Sms2.Shared.DynamicObjects.Element;
-using At.Soldera.Sms2.Shared.DynamicObjects.StateCache;
 using At.Soldera.Sms2.Shared.DynamicObjects.Archive;
 
 namespace At.Soldera.Sms2.Shared.Interfaces

@@ -1,13 +1,5 @@
-using At.Soldera.Sms2.Shared.DynamicObjects.CameraPosition;
-using At.Soldera.Sms2.Shared.DynamicObjects.Channel;
 using At.Soldera.Sms2.Shared.DynamicObjects.Element;
-using At.Soldera.Sms2.Shared.DynamicObjects.Location;
-using At.Soldera.Sms2.Shared.DynamicObjects.MediaDevice;
 using At.Soldera.Sms2.Shared.DynamicObjects.Message;
-using At.Soldera.Sms2.Shared.DynamicObjects.OverlayIcon;
-using At.Soldera.Sms2.Shared.DynamicObjects.PtzDevice;
-using At.Soldera.Sms2.Shared.DynamicObjects.Recorder;
-using At.Soldera.Sms2.Shared.DynamicObjects.Workstation;
 using System;
 
 /*!

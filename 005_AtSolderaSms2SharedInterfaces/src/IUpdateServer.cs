@@ -1,4 +1,3 @@
-using At.Soldera.Sms2.Shared.Base.Interface;
 using At.Soldera.Sms2.Shared.Utils.WCF;
 using System.Collections.Generic;
 using System.ServiceModel;

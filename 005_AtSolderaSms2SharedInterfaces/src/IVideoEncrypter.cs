@@ -1,5 +1,4 @@
 using At.Soldera.Sms2.Shared.Interfaces.Exceptions;
-using At.Soldera.Sms2.Shared.Utils.Exceptions;
 using At.Soldera.Sms2.Shared.Utils.WCF;
 using System.ServiceModel;
 

@@ -6,7 +6,6 @@ using At.Soldera.Sms2.Shared.Base;
 using At.Soldera.Sms2.Shared.DynamicObjects.Element;
 using At.Soldera.Sms2.Shared.DynamicObjects.Message;
 using At.Soldera.Sms2.Shared.DynamicObjects.Scheduler;
-using At.Soldera.Sms2.Shared.DynamicObjects.StateCache;
 using At.Soldera.Sms2.Shared.DynamicObjects.Subsystem;
 using At.Soldera.Sms2.Shared.Interfaces.Exceptions;
 using At.Soldera.Sms2.Shared.Utils.WCF;

@@ -1,7 +1,6 @@
 using At.Soldera.Sms2.Shared.DynamicObjects.Element;
 using At.Soldera.Sms2.Shared.DynamicObjects.Message;
 using At.Soldera.Sms2.Shared.DynamicObjects.Scheduler;
-using At.Soldera.Sms2.Shared.DynamicObjects.StateCache;
 using At.Soldera.Sms2.Shared.DynamicObjects.Subsystem;
 using At.Soldera.Sms2.Shared.DynamicObjects.Archive;
 using At.Soldera.Sms2.Shared.Utils.WCF;
