@@ -19,11 +19,11 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
 				    string currentPath = e.Name.LocalName;
                     if (includeRoot)
                     {
-                        return index == -1? e.Name.LocalName : string.Format("/{0}", e.Name.LocalName);
+                        return index == -1? e.Name.LocalName : string.Format("/{0}[{1}]", e.Name.LocalName, index);
                     }
                     else
                     {
-                        return index == -1 ? "" : string.Format("/{0}", e.Name.LocalName);
+                        return index == -1 ? "" : string.Format("/{0}[{1}]", e.Name.LocalName, index);
                     }
 				    
 				};

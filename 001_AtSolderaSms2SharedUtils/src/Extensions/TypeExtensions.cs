@@ -25,7 +25,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
         /// </returns>
         public static PropertyInfo GetProperty(this Type type, Expression<Func<object>> property)
         {
-            var name = ((MemberExpression)property.Body).Member.Name;
+            var name = (property.Body as MemberExpression ?? (MemberExpression)((UnaryExpression)property.Body).Operand).Member.Name;
             return type.GetProperty(name);
         }
 

@@ -273,7 +273,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LateBinding
                 throw new ArgumentNullException("name");
             }
 
-            if (args == null || !args.Any())
+            if (args == null)
             {
                 throw new ArgumentException("parameters");
             }
@@ -319,7 +319,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LateBinding
                 throw new ArgumentNullException("name");
             }
 
-            if (args == null || !args.Any())
+            if (args == null)
             {
                 throw new ArgumentException("parameters");
             }

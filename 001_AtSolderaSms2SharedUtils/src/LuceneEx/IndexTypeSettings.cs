@@ -92,7 +92,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
 
         public IndexTypeSettings AddFieldInfo(string name, IndexSearchTypes searchType)
         {
-            return AddFieldInfo(name.ToLower(), searchType, typeof(string));
+            return AddFieldInfo(name, searchType, typeof(string));
         }
 
         public IndexTypeSettings AddFieldInfo(string name, IndexSearchTypes searchType, Type valueType)

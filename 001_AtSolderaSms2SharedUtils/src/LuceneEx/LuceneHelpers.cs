@@ -112,7 +112,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
 
         public static void AddIndexNatural<T>(this T item, Document doc, string name, bool sort)
         {
-            var value = LateBindingCache.Instance.GetProperty<long>(item, name);
+            var value = Convert.ToInt64(LateBindingCache.Instance.GetProperty<object>(item, name));
             var valueString = value.ToString();
             var rangeString = value.ToString(NaturalFormat);
             var idxName = name.ToLower();
@@ -121,7 +121,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
             doc.AddIndexValue(idxNameRange, rangeString);
             if (sort)
             {
-                doc.AddSort(string.Format("{0}_sort", idxName), valueString);
+                doc.AddSort(string.Format("{0}_sort", idxName), rangeString);
             }
         }
         #endregion

@@ -449,7 +449,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
             if(request == null)
                 throw new ArgumentNullException("request");
 
-            var query = this.CreateQuery(request.Filter, this.tenantCacheId);
+            var query = this.CreateQuery(request.Filter != null ? request.Filter.ToProto().FromProto<Filter>() : null, this.tenantCacheId);
 
             return FlowHelpers.Measured(() => this.Searcher.Search(query, null, 1).TotalHits > 0);
         }
@@ -538,7 +538,8 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
 
             // get results
             total = hits.TotalHits;
-            return new ListResult<string>(Enumerable.Range(0, Math.Min(total, 1000))
+            var first = (int)Math.Min(skip, (uint)total);
+            return new ListResult<string>(Enumerable.Range(first, (int)Math.Min(Math.Min(total - first, 1000), take))
                                                     .Select(i => this.Searcher.Doc(hits.ScoreDocs[i].Doc).Get("cacheid"))
                                                     .ToList(), total, sw.Elapsed.TotalSeconds);
         }

@@ -59,7 +59,12 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
             {
                 querySpecific = this.CreateQuery((PhraseCriterion)criterion);
             }
-            
+
+            var filterCriterion = criterion as FilterCriterion;
+            if (filterCriterion != null && filterCriterion.IsNot)
+            {
+                return new BooleanQuery { { new MatchAllDocsQuery(), Occur.MUST }, { querySpecific, Occur.MUST_NOT } };
+            }
             return querySpecific;
         }
 
@@ -95,7 +100,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
         private Query CreateQuery(ExactCriterion filter)
         {
             var name = filter.Name.ToLower();
-            var value = filter.Value.ToLower();
+            var value = filter.Value.ToLower().Replace(" ", string.Empty);
 
             TermQuery query =  (filter.CaseSensitive == false)
                 ? new TermQuery(new Term(name, value))
@@ -172,7 +177,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
         
         private Query CreateQuery(PhraseCriterion filter)
         {
-            var query = new TermQuery(new Term(filter.Name.ToLower(), string.Format("\"{0}\"", filter.Value)));
+            var query = new TermQuery(new Term(filter.Name.ToLower(), filter.Value.ToLower().Replace(" ", string.Empty)));
 
             return query;
         }

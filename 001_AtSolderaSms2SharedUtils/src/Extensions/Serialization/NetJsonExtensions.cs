@@ -234,7 +234,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
         /// </returns>
         public static object FromNetJson(this string data, Type instanceType, CompressionType compression = CompressionType.None)
         {
-            return data.MakeBytes(BinEncoding).DeserializeInternal(compression);
+            var value = data.MakeBytes(BinEncoding).DeserializeInternal(compression);
+            return value is Newtonsoft.Json.Linq.JToken token ? token.ToObject(instanceType, GetReadSerializer()) : value;
         }
 
         /// <summary>

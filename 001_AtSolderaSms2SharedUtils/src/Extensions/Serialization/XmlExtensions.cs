@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.IO;
 using System.Text;
@@ -178,7 +179,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
 
         static XmlSerializer GetSerializer(this Type type)
         {
-            return new XmlSerializer(type, SerializationConfig.KnownTypes);
+            return new XmlSerializer(type, (SerializationConfig.KnownTypes ?? Type.EmptyTypes).Where(t => t != type && type.IsAssignableFrom(t)).ToArray());
         }
     }
 }
