@@ -175,10 +175,11 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections
         /// <returns>The added or updated value.</returns>
         public new TValue AddOrUpdate(TKey key, Func<TKey, TValue> addValueFactory, Func<TKey, TValue, TValue> updateValueFactory)
         {
-            if (base.ContainsKey(key))
+            TValue old;
+            if (base.TryGetValue(key, out old))
             {
                 TValue value = base.AddOrUpdate(key, addValueFactory, updateValueFactory);
-                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, new KeyValuePair<TKey, TValue>(key, value)));
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, new KeyValuePair<TKey, TValue>(key, value), new KeyValuePair<TKey, TValue>(key, old)));
                 return value;
             }
             else
@@ -297,7 +298,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections
 
             if (result)
             {
-                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, new KeyValuePair<TKey, TValue>(key, newValue)));
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, new KeyValuePair<TKey, TValue>(key, newValue), new KeyValuePair<TKey, TValue>(key, comparisonValue)));
             }
 
             return result;
@@ -316,10 +317,11 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections
             }
             set
             {
-                if (base.ContainsKey(key))
+                TValue old;
+                if (base.TryGetValue(key, out old))
                 {
                     base[key] = value;
-                    OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, new KeyValuePair<TKey, TValue>(key, value)));
+                    OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, new KeyValuePair<TKey, TValue>(key, value), new KeyValuePair<TKey, TValue>(key, old)));
                     return;
                 }
                 else

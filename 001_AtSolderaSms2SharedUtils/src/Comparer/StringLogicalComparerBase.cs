@@ -134,9 +134,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Comparer {
         /// <param name="split">The split properties which should be used for comparer.</param>
         /// <returns>The resolved object.</returns>
         private static object ResolveObject(object currentObj, IEnumerable<string> split) {
-            if (currentObj == null) return null;
-
             foreach (var s in split) {
+                if (currentObj == null) return null;
                 // Looks the property up by name on the runtime type, so a subclass property
                 // missing from the declared type still resolves. An unknown name makes the whole
                 // path resolve to null.

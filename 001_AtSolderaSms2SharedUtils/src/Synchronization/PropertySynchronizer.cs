@@ -6,6 +6,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Synchronization
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Diagnostics.Contracts;
+    using System.Linq;
     using System.Linq.Expressions;
     using System.Reflection;
 
@@ -209,11 +210,13 @@ namespace At.Soldera.Sms2.Shared.Utils.Synchronization
 
             private void OnPropertyChanged(object sender, PropertyChangedEventArgs eventArgs)
             {
-                ConcurrentBag<IPropertySyncInfo> value;
-                if (!this.propertySyncInfos.TryGetValue(eventArgs.PropertyName, out value))
+                ConcurrentBag<IPropertySyncInfo> value = null;
+                // a null or empty name tells that all properties changed
+                var all = string.IsNullOrEmpty(eventArgs.PropertyName);
+                if (!all && !this.propertySyncInfos.TryGetValue(eventArgs.PropertyName, out value))
                     return;
 
-                foreach (var propertySyncInfo in value.ToArray())
+                foreach (var propertySyncInfo in all ? this.propertySyncInfos.Values.SelectMany(i => i).ToArray() : value.ToArray())
                     propertySyncInfo.Sync();
             }
 
