@@ -23,7 +23,7 @@ namespace At.Soldera.Sms2.Shared.Utils
             string[] returnValue;
             try
             {
-                returnValue = val.Split(PropertiesArraySeparator.ToCharArray(),
+                returnValue = val.Split(new[] { PropertiesArraySeparator },
                     StringSplitOptions.RemoveEmptyEntries);
             }
             catch (Exception ex)
@@ -43,7 +43,7 @@ namespace At.Soldera.Sms2.Shared.Utils
             int[] returnValue;
             try
             {
-                var strings = val.Split(PropertiesArraySeparator.ToCharArray(), 
+                var strings = val.Split(new[] { PropertiesArraySeparator }, 
                     StringSplitOptions.RemoveEmptyEntries);
                 returnValue = new int[strings.Length];
                 for (var i = 0; i < strings.Length; i++)

@@ -28,7 +28,7 @@ namespace At.Soldera.Sms2.Shared.Utils.AbstractEnum
         }
         public override string ToString()
         {
-            var values = Enum.GetValues(typeof(T)).ToList<int>().Where(x => HasFlag((T)(object)x)).Select(x => Enum.GetName(typeof(T), x));
+            var values = Enum.GetValues(typeof(T)).ToList<int>().Where(x => x == 0 ? val == 0 : HasFlag((T)(object)x)).Select(x => Enum.GetName(typeof(T), x));
             string result = string.Join(" | ", values.ToArray());
             return result;
         }

@@ -13,7 +13,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
             return new SubsystemElement();
         }
 
-        public void Add(SubsystemConfigurationSection subsytemConfig)
+        public void Add(SubsystemElement subsytemConfig)
         {
             this.BaseAdd(subsytemConfig);
         }

@@ -124,7 +124,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
 			{
 				// Splits on commas, trims each piece and drops empty ones, so ".dmp, .mdmp,,"
 				// yields [".dmp", ".mdmp"].
-				return DumpFileExtensions.Split(new char[] { ','}, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).Where(final => !string.IsNullOrEmpty(final)).ToList();
+				return (DumpFileExtensions ?? string.Empty).Split(new char[] { ','}, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).Where(final => !string.IsNullOrEmpty(final)).ToList();
 			}
 			set
 			{
@@ -164,7 +164,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
 			{
 				// This uses the same parsing as DumpFileExtension, so the default ".log,.txt"
 				// yields [".log", ".txt"].
-				return LogFileExtensions.Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).Where(final => !string.IsNullOrEmpty(final)).ToList();
+				return (LogFileExtensions ?? string.Empty).Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).Where(final => !string.IsNullOrEmpty(final)).ToList();
 			}
 			set
 			{

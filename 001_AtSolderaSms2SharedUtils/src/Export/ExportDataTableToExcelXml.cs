@@ -21,7 +21,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Export
             writer.WriteStartElement("DocumentProperties", "urn:schemas-microsoft-com:office:office");
             writer.WriteElementString("Author", user);
             writer.WriteElementString("LastAuthor", user);
-            writer.WriteElementString("Created", DateTime.Now.ToString("u") + Convert.ToChar(90));
+            writer.WriteElementString("Created", DateTime.UtcNow.ToString("s") + Convert.ToChar(90));
             writer.WriteElementString("Company", company);
             writer.WriteElementString("Version", version);
             writer.WriteEndElement();
