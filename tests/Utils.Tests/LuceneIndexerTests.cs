@@ -19,7 +19,6 @@ namespace Utils.Tests
     {
         static PlaceIndexer()
         {
-            IndexingBootStrapper.Boot();
             IndexTypeSettings.Add<Place>(new IndexTypeSettings(typeof(Place), Sorting.OrderBy("City"))
                 .AddFieldInfo("CacheId", IndexSearchTypes.Key)
                 .AddFieldInfo("City", IndexSearchTypes.Exact | IndexSearchTypes.Sort)
@@ -39,6 +38,11 @@ namespace Utils.Tests
 
     public class LuceneIndexerTests
     {
+        public LuceneIndexerTests()
+        {
+            Startup.Ensure();
+        }
+
         static readonly Place[] Places =
         {
             new Place { CacheId = "1", City = "Wien", Rank = 100 },

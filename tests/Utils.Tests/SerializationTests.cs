@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using System.Runtime.Serialization;
+using At.Soldera.Sms2.Shared.Utils.Extensions;
+using At.Soldera.Sms2.Shared.Utils.Extensions.Serialization;
+using At.Soldera.Sms2.Shared.Utils.LuceneEx;
+using ProtoBuf;
+using Xunit;
+
+namespace Utils.Tests
+{
+    [Serializable, DataContract, ProtoContract]
+    public class Camera
+    {
+        [DataMember(Order = 1), ProtoMember(1)] public string Name { get; set; }
+        [DataMember(Order = 2), ProtoMember(2)] public int Port { get; set; }
+    }
+
+    [Serializable, DataContract, ProtoContract]
+    public class DomeCamera : Camera
+    {
+        [DataMember(Order = 3), ProtoMember(3)] public int Zoom { get; set; }
+    }
+
+    /// <summary>Configures serialization once, before any test serializes, as a program does at its start.</summary>
+    public static class Startup
+    {
+        static Startup()
+        {
+            IndexingBootStrapper.Boot();
+            SerializationConfig.Configure(true, typeof(Startup).Assembly);
+        }
+
+        public static void Ensure()
+        {
+        }
+    }
+
+    public class SerializationTests
+    {
+        public SerializationTests()
+        {
+            Startup.Ensure();
+        }
+
+        static readonly Camera Gate = new Camera { Name = "Gate Ä", Port = 80 };
+
+        static void Same(Camera expected, object actual)
+        {
+            var camera = Assert.IsAssignableFrom<Camera>(actual);
+            Assert.Equal(expected.Name, camera.Name);
+            Assert.Equal(expected.Port, camera.Port);
+        }
+
+        [Theory]
+        [InlineData(CompressionType.None)]
+        [InlineData(CompressionType.GZip)]
+        [InlineData(CompressionType.Deflate)]
+        public void EveryFormatReadsBack(CompressionType compression)
+        {
+            Same(Gate, Gate.ToBin(compression).FromBin<Camera>(compression));
+            Same(Gate, Gate.ToBinString(compression).FromBin(compression));
+            Same(Gate, Gate.ToDataContract(compression).FromDataContract<Camera>(compression));
+            Same(Gate, Gate.ToDataContractString(compression).FromDataContractString<Camera>(compression));
+            Same(Gate, Gate.ToXml(compression).FromXml<Camera>(compression));
+            Same(Gate, Gate.ToXmlString(compression).FromXml<Camera>(compression));
+            Same(Gate, Gate.ToProto(compression).FromProto<Camera>(compression));
+            Same(Gate, Gate.ToProtoString(compression).FromProto<Camera>(compression));
+            Same(Gate, Gate.ToPrefixedProto(compression).FromPrefixedProto<Camera>(compression));
+            Same(Gate, Gate.ToTypedProto(compression).FromTypedProto(compression));
+            Same(Gate, Gate.ToTypedProtoString(compression).FromTypedProto(compression));
+            Same(Gate, Gate.ToNetJson(compression).FromNetJson<Camera>(compression));
+            Same(Gate, Gate.ToNetJsonString(compression).FromNetJson(typeof(Camera), compression));
+            Same(Gate, Gate.ToTypedNetJson(compression).FromTypedNetJson(compression));
+            Same(Gate, Gate.ToStackJson(compression).FromStackJson<Camera>(compression));
+            Same(Gate, Gate.ToJsvString(compression).FromJsv(typeof(Camera), compression));
+
+            var file = Path.GetTempFileName();
+            Gate.ToProtoFile(file, compression);
+            Same(Gate, file.FromProtoFile<Camera>(compression));
+            Gate.ToXmlFile(file, compression);
+            Same(Gate, file.FromXmlFile<Camera>(compression));
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ProtoSerializerUsesLengthPrefixes()
+        {
+            var serializer = new ProtoSerializer<Camera>();
+            var stream = new MemoryStream();
+            serializer.WriteTo(Gate, stream);
+            serializer.WriteTo(new Camera { Name = "Yard" }, stream);
+            stream.Position = 0;
+            Same(Gate, serializer.ReadFrom(stream));
+            Assert.Equal("Yard", serializer.ReadFrom(stream).Name);
+        }
+
+        [Fact]
+        public void ConfigureRegistersSubclassesAndKnownTypes()
+        {
+            Camera dome = new DomeCamera { Name = "Dome", Port = 1, Zoom = 4 };
+            Assert.Equal(4, ((DomeCamera)dome.ToProto().FromProto<Camera>()).Zoom);
+            Assert.Equal(4, ((DomeCamera)dome.ToDataContract().FromDataContract<Camera>()).Zoom);
+            Same(Gate, Gate.ToXml().FromXml<Camera>());
+        }
+    }
+}
