@@ -317,7 +317,12 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             // Start
             this.EchoTimerValueMax = 3;
 
-            this.CreateProxy();
+            // a channel that can't be created (where CreateChannel connects at once) moves on to the next address
+            for (var tries = this.addresses.Count; ; )
+            {
+                try { this.CreateProxy(); break; }
+                catch (Exception exc) when (--tries > 0) { Logger.WarnFast("Creating the server proxy", exc); }
+            }
 
             if (this.openTimer == null)
             {
@@ -429,7 +434,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
 
             WcfBase<TClient>.Logger.Trace("Creating the server proxy");
 
-            var factory = this.channelFactory;
+            var factory = this.addresses.Count > 1 ? null : this.channelFactory;
 
             Binding binding;
             Uri uri;
@@ -490,7 +495,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                         // Extra Configuration for WCF Silverlight Accesss (use defaults)
                         //
                         // set mode none
-                        netTcpBinding.ReliableSession.Enabled = false;
+                        if (netTcpBinding.ReliableSession != null) netTcpBinding.ReliableSession.Enabled = false;
                         netTcpBinding.Security.Mode = SecurityMode.None;
                         netTcpBinding.Security.Transport.ProtectionLevel = System.Net.Security.ProtectionLevel.None;
 
@@ -560,7 +565,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             // raise the object graph limit for all contract operations
             foreach (var od in factory.Endpoint.Contract.Operations)
             {
-                if (od.Behaviors[typeof(DataContractSerializerOperationBehavior)] is DataContractSerializerOperationBehavior dcsBehavior)
+                if (od.Behaviors.Find<DataContractSerializerOperationBehavior>() is DataContractSerializerOperationBehavior dcsBehavior)
                 {
                     dcsBehavior.MaxItemsInObjectGraph = int.MaxValue;
                 }

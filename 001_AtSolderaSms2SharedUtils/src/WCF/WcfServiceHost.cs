@@ -44,7 +44,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             {
                 foreach (var op in ep.Contract.Operations)
                 {
-                    var behavior = op.Behaviors[typeof (DataContractSerializerOperationBehavior)] as DataContractSerializerOperationBehavior;
+                    var behavior = op.Behaviors.Find<DataContractSerializerOperationBehavior>();
                     if (behavior != null)
                     {
                         behavior.MaxItemsInObjectGraph = int.MaxValue;

@@ -354,9 +354,9 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                     {
                         MaxReceivedMessageSize = long.MaxValue,
                         TransferMode = TransferMode.Streamed,
-                        ReliableSession = { Enabled = false },
                         Security = { Mode = SecurityMode.None, Transport = { ProtectionLevel = System.Net.Security.ProtectionLevel.None } }
                     };
+                    if (tcpBinding.ReliableSession != null) tcpBinding.ReliableSession.Enabled = false;
 
                     tcpBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
                     tcpBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
@@ -393,7 +393,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             foreach (var op in factory.Endpoint.Contract.Operations)
             {
                 var dataContractBehavior =
-                                        op.Behaviors[typeof(DataContractSerializerOperationBehavior)] as DataContractSerializerOperationBehavior;
+                                        op.Behaviors.Find<DataContractSerializerOperationBehavior>();
 
                 if (dataContractBehavior == null)
                 {

@@ -34,7 +34,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             ConfigureService(configurationElement, localOnly);
             var operationBehaviors = (from ep in Host.Description.Endpoints
                                       from op in ep.Contract.Operations
-                                      select op.Behaviors[typeof(DataContractSerializerOperationBehavior)])
+                                      select op.Behaviors.Find<DataContractSerializerOperationBehavior>())
                                      .OfType<DataContractSerializerOperationBehavior>();
             foreach (var dataContractSerializerOperationBehavior in operationBehaviors)
             {
@@ -81,7 +81,6 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 {
                     TransferMode = TransferMode.Streamed,
                     TransactionFlow = false,
-                    ReliableSession = { Enabled = false },
                     Security = { Mode = SecurityMode.None, Transport = { ProtectionLevel = System.Net.Security.ProtectionLevel.None }, Message = { ClientCredentialType = MessageCredentialType.None } },
                     ReceiveTimeout = TimeSpan.MaxValue,
                     SendTimeout = TimeSpan.MaxValue,
@@ -90,6 +89,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                     ReaderQuotas = { MaxStringContentLength = Int32.MaxValue },
                     MaxBufferPoolSize = 0,
                 };
+                if (netTcpBinding.ReliableSession != null) netTcpBinding.ReliableSession.Enabled = false;
 
                 var netTcpBindingUri = string.Format("net.tcp://{0}:{1}/{2}", Dns.GetHostName(), config.ServerPort,
                     config.ServiceName);

@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading;
+using At.Soldera.Sms2.Shared.Utils.Configuration;
+using At.Soldera.Sms2.Shared.Utils.WCF;
+using Xunit;
+
+namespace Utils.Tests
+{
+    [ServiceContract(SessionMode = SessionMode.Required, CallbackContract = typeof(IChatCallback))]
+    public interface IChat : IWcfBase
+    {
+        [OperationContract]
+        string Say(string text);
+    }
+
+    public interface IChatCallback
+    {
+        [OperationContract(IsOneWay = true)]
+        void Heard(string text);
+    }
+
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, ConcurrencyMode = ConcurrencyMode.Multiple)]
+    public class ChatService : IChat
+    {
+        public static readonly BlockingCollection<string> Log = new BlockingCollection<string>();
+
+        public int Echo(int value) => value;
+
+        public string OpenSession()
+        {
+            Log.Add("open");
+            return Guid.NewGuid().ToString();
+        }
+
+        public void CloseSession() => Log.Add("close");
+
+        public string Say(string text)
+        {
+            OperationContext.Current.GetCallbackChannel<IChatCallback>().Heard(text.ToUpperInvariant());
+            return WcfHelper.GetSourceAddress(OperationContext.Current) + "|" + WcfHelper.GetClientInfo(OperationContext.Current);
+        }
+    }
+
+    public class ChatCallback : IChatCallback
+    {
+        public readonly BlockingCollection<string> Heard = new BlockingCollection<string>();
+        void IChatCallback.Heard(string text) => Heard.Add(text);
+    }
+
+    /// <summary>
+    /// Mono resolves this machine's name to its network address, where WcfServiceHost listens; the
+    /// test adds the same endpoint on loopback, which its settings name.
+    /// </summary>
+    public class LoopbackChatHost : WcfServiceHost<ChatService, IChat>
+    {
+        public LoopbackChatHost(WcfElement config) : base(WithLoopback(config), config) { }
+
+        static ServiceHost WithLoopback(WcfElement config)
+        {
+            var host = new ServiceHost(typeof(ChatService));
+            host.AddServiceEndpoint(typeof(IChat), new NetTcpBinding(SecurityMode.None),
+                string.Format("net.tcp://{0}:{1}/{2}", config.ServerIp, config.ServerPort, config.ServiceName));
+            return host;
+        }
+    }
+
+    public class WcfTests
+    {
+        static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void DuplexServiceAndClientTalk()
+        {
+            var config = new WcfElement { ServerPort = FreePort(), ServiceName = "chat", ServerIp = "127.0.0.1", ReconnectTime = 500 };
+            using (new LoopbackChatHost(config))
+            {
+                var callback = new ChatCallback();
+                var client = new WcfBase<IChat>(callback, 10, 10) { EchoTimerValueMax = 1 };
+                var online = new ManualResetEventSlim();
+                var echoed = new ManualResetEventSlim();
+                client.OnlineChanged += (s, e) => { if (client.IsOnline) online.Set(); };
+                client.EchoReceived += (s, e) => echoed.Set();
+                client.Start(config);
+
+                Assert.True(online.Wait(TimeSpan.FromSeconds(30)), "client never went online");
+                Assert.Equal("open", ChatService.Log.Take());
+                var answer = client.Server.Say("hello");
+                Assert.Contains("127.0.0.1", answer);
+                Assert.True(callback.Heard.TryTake(out var heard, 5000));
+                Assert.Equal("HELLO", heard);
+                Assert.True(echoed.Wait(TimeSpan.FromSeconds(30)), "no echo");
+
+                client.Dispose();
+                Assert.True(ChatService.Log.TryTake(out var closed, 5000));
+                Assert.Equal("close", closed);
+            }
+        }
+    }
+}
