@@ -10,9 +10,13 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
 
         public SessionAuthenticationError(string message, string method, SessionCheckResult result)
         {
+            Message = message;
             SessionCheckResult = result;
             MethodName = method;
         }
+
+        [DataMemberAttribute]
+        public string Message { get; set; }
 
         [DataMemberAttribute]
         public SessionCheckResult SessionCheckResult { get; set; }

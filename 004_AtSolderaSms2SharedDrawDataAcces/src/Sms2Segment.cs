@@ -54,7 +54,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
         }
 
         public Boolean CompareSmsObjectId(Int32 system, Int32 objectTypeId, Int32 customer, Int32 site, Int32 instance, String item) {
-            return ((ObjectTypeId == objectTypeId) && (AddrSystem == system) && (Customer == customer) && (Instance == instance) && (Item == item));
+            return ((ObjectTypeId == objectTypeId) && (AddrSystem == system) && (Customer == customer) && (Site == site) && (Instance == instance) && (Item == item));
         }
 
         /// <summary>
