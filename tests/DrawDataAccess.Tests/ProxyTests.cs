@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using At.Soldera.Sms2.Shared.DrawDataAccessLayer;
+using At.Soldera.Sms2.Shared.Utils.Configuration;
+using DrawDataServer;
+using Xunit;
+
+namespace DrawDataAccess.Tests
+{
+    public class Callback : IDrawDataAccessLayerServiceCallback
+    {
+        public readonly BlockingCollection<SmsObjectsAsyncData> Replies = new BlockingCollection<SmsObjectsAsyncData>();
+        public void ObjectChanged() { }
+        public void SymbolsChanged() { }
+        public void DefaultSymbolChanged(SessionContext sessionContext, Sms2Address sms2Address, Sms2Address defaultSymbol) { }
+        public void LayerChanged(SessionContext sessionContext, Sms2Address sms2Address, List<Sms2Address> defaultLayers) { }
+        public void StyleSheetsIdsChanged(SessionContext sessionContext, int customer, int system, int objectTypeId, int deviceSet, int cultureLCID, List<StyleSheetId>[] styleSheetId) { }
+        public void StyleSheetChanged(SessionContext sessionContext, StyleSheetId styleSheetId, int deviceSet, int cultureLCID, StyleSheet styleSheet) { }
+        public void StyleSheetSetChanged(SessionContext sessionContext, int customer, int system, int objectTypeId, int cultureLCID, List<StyleSheetSet> styleSheetSet) { }
+        public void GetSms2ObjectsAsyncReply(SessionContext sessionContext, SmsObjectsAsyncData data) => Replies.Add(data);
+        public void AutoCadBlockMappingChanged(SessionContext sessionContext) { }
+        public void XmlImportStatusChanged(SessionContext sessionContext, XmlImportData data) { }
+        public void EmptyCallback() { }
+        public void AsyncProcessDiagnostic(At.Soldera.Sms2.Shared.DynamicObjects.Diagnostic.DiagnosticMethodInfo info, string text) { }
+    }
+
+    public class ProxyTests
+    {
+        [Fact]
+        public void ProxyCallsTheServerAndReceivesCallbacks()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            var store = new DrawDataStore();
+            store.Customers[1] = "Vienna";
+            store.Domains[1] = new List<UserDomain> { new UserDomain { Name = "corp", Container = "OU=Users" } };
+            store.Objects.Add(new Sms2Address { Customer = 1, Site = 2, AddrSystem = 7, Instance = 3, Item = "cam", LocationText = "Gate", DeviceSet = 1 });
+            store.Objects.Add(new Sms2Address { Customer = 2, Site = 2, AddrSystem = 7, Instance = 4, Item = "door" });
+            DrawDataService.Store = store;
+
+            var config = new WcfElement { ServerPort = port, ServiceName = "drawdata", ServerIp = "127.0.0.1", ReconnectTime = 60000 };
+            using (var host = DrawDataService.Host(config.ServerIp, port, config.ServiceName))
+            {
+                var callback = new Callback();
+                var proxy = new DrawDataAccessLayerProxy(callback);
+                proxy.Start(config);
+                Assert.True(SpinWait.SpinUntil(() => proxy.IsOnline, TimeSpan.FromSeconds(30)), "never online");
+                // Mono's duplex channel does not tell replies of overlapping calls apart: let the
+                // session reply arrive before the next call
+                Assert.True(SpinWait.SpinUntil(() => store.Sessions.Count == 1, TimeSpan.FromSeconds(10)));
+                Thread.Sleep(500);
+
+                Assert.Equal("Vienna", proxy.GetCustomers()[1]);
+                Assert.Equal("corp", Assert.Single(proxy.GetUserDomains(new SessionContext("s"), 1)).Name);
+                var table = proxy.GetSms2Objects(new SessionContext("s"), 1, 1031, false, -1);
+                Assert.Equal("Sms2Objects", table.TableName);
+                Assert.Equal("Gate", Assert.Single(table.Rows.Cast()).Field<string>("Location"));
+                Assert.Equal(1, proxy.GetSms2ObjectsAsync(new SessionContext("s"), 1, 1031, false).CompleteNr);
+                Assert.True(callback.Replies.TryTake(out var reply, 10000));
+                Assert.Equal("cam", reply.Data.Rows[0]["Item"]);
+
+                proxy.CloseSession();
+                Assert.True(SpinWait.SpinUntil(() => store.Sessions.Count == 0, TimeSpan.FromSeconds(10)));
+            }
+        }
+    }
+
+    static class RowExtensions
+    {
+        public static IEnumerable<System.Data.DataRow> Cast(this System.Data.DataRowCollection rows)
+        {
+            foreach (System.Data.DataRow row in rows) yield return row;
+        }
+
+        public static T Field<T>(this System.Data.DataRow row, string name) => (T)row[name];
+    }
+}
