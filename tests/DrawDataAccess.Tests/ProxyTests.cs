@@ -7,6 +7,8 @@ using System.Threading;
 using At.Soldera.Sms2.Shared.DrawDataAccessLayer;
 using At.Soldera.Sms2.Shared.Utils.Configuration;
 using DrawDataServer;
+using System.IO;
+using At.Soldera.Sms2.Shared.DrawDataAccessLayer.Configuration;
 using Xunit;
 
 namespace DrawDataAccess.Tests
@@ -45,7 +47,22 @@ namespace DrawDataAccess.Tests
             store.Objects.Add(new Sms2Address { Customer = 2, Site = 2, AddrSystem = 7, Instance = 4, Item = "door" });
             DrawDataService.Store = store;
 
-            var config = new WcfElement { ServerPort = port, ServiceName = "drawdata", ServerIp = "127.0.0.1", ReconnectTime = 60000 };
+            // the settings come from a program's config file: the section named after this machine wins over default
+            var exe = Path.Combine(Path.GetTempPath(), "drawclient-" + port + ".exe");
+            File.WriteAllText(exe, "");
+            var section = "<DrawDataAccessLayerService><wcf serverPort=\"{0}\" serverIp=\"127.0.0.1\" name=\"drawdata\" reconnectTime=\"60000\" /></DrawDataAccessLayerService>";
+            File.WriteAllText(exe + ".config", "<?xml version=\"1.0\"?><configuration><configSections><sectionGroup name=\"drawDataConfiguration\">"
+                + "<section name=\"default\" type=\"" + typeof(DrawDataAccessLayerConfigurationSection).AssemblyQualifiedName + "\" />"
+                + "<section name=\"machine\" type=\"" + typeof(DrawDataAccessLayerConfigurationSection).AssemblyQualifiedName + "\" />"
+                + "</sectionGroup></configSections><drawDataConfiguration>"
+                + "<default>" + string.Format(section, 1) + "</default>"
+                + "<machine name=\"" + Environment.MachineName + "\">" + string.Format(section, port) + "</machine>"
+                + "</drawDataConfiguration></configuration>");
+            var messages = new List<string>();
+            var loaded = DrawDataAccessLayerConfigurationSection.LoadConfiguration(messages.Add, exe);
+            Assert.Equal("machine", loaded.SectionInformation.Name);
+            Assert.Contains("Using Configuration machine", messages);
+            var config = loaded.DrawDataAccessLayerService.Wcf;
             using (var host = DrawDataService.Host(config.ServerIp, port, config.ServiceName))
             {
                 var callback = new Callback();
