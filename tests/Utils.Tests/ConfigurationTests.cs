@@ -1,0 +1,62 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using At.Soldera.Sms2.Shared.Utils.Configuration;
+using Xunit;
+
+namespace Utils.Tests
+{
+    public class ConfigurationTests
+    {
+        static string Run(string config, string args)
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "probe-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            var source = Path.GetDirectoryName(typeof(ConfigProbe.Probe).Assembly.Location);
+            foreach (var file in Directory.GetFiles(source, "*.dll"))
+                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            var exe = Path.Combine(dir, "ConfigProbe.exe");
+            File.Copy(typeof(ConfigProbe.Probe).Assembly.Location, exe);
+            File.WriteAllText(exe + ".config", config);
+            var start = new ProcessStartInfo("mono", "\"" + exe + "\" " + args) { RedirectStandardOutput = true, UseShellExecute = false };
+            using (var process = Process.Start(start))
+            {
+                var output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                Directory.Delete(dir, true);
+                return output;
+            }
+        }
+
+        static string Config(params string[] sections)
+        {
+            var declarations = "";
+            var bodies = "";
+            for (var i = 0; i < sections.Length; i += 2)
+            {
+                declarations += "<section name=\"" + sections[i] + "\" type=\"" + typeof(Sms2ConfigurationSection).AssemblyQualifiedName + "\" />";
+                bodies += "<" + sections[i] + sections[i + 1] + "><CentralService><wcf serverPort=\"" + (100 + i) + "\" /></CentralService></" + sections[i] + ">";
+            }
+            return "<?xml version=\"1.0\"?><configuration><configSections><sectionGroup name=\"sms2configuration\">" + declarations
+                + "</sectionGroup></configSections><sms2configuration>" + bodies + "</sms2configuration></configuration>";
+        }
+
+        [Fact]
+        public void SectionIsChosenByRequestThenMachineThenDefault()
+        {
+            var config = Config("default", "", "lab", "", "mine", " name=\"" + Environment.MachineName.ToLowerInvariant() + "\"");
+            Assert.Contains("chosen=lab default=False port=102", Run(config, "-c=lab"));
+            Assert.Contains("chosen=lab default=False port=102", Run(config, "-configuration=lab"));
+            Assert.Contains("chosen=mine default=False port=104", Run(config, ""));
+            Assert.Contains("chosen=mine default=True port=104", Run(config, "-c=nowhere"));
+            Assert.Contains("chosen=default default=True port=100", Run(Config("default", "", "lab", ""), "-c=nowhere"));
+        }
+
+        [Fact]
+        public void ElementsComputeTheirValues()
+        {
+            Assert.Equal("sms2", new SqlElement { ConnectionString = "Data Source=db;Initial Catalog=sms2;User Id=x" }.InitialCatalog);
+            Assert.Equal(string.Empty, new SqlElement().InitialCatalog);
+        }
+    }
+}
