@@ -51,7 +51,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
                 // BeginInvoke and a wait, as Mono's WindowsBase lacks Invoke(Action).
                 using (var done = new System.Threading.ManualResetEventSlim())
                 {
-                    dispatcher.BeginInvoke((Action)(() => { try { action(); } finally { done.Set(); } }));
+                    dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() => { try { action(); } finally { done.Set(); } }));
                     done.Wait();
                 }
             }

@@ -16,6 +16,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization {
     using System.Threading.Tasks;
     using System.Windows.Threading;
     using log4net;
+    using At.Soldera.Sms2.Shared.Utils.Extensions;
 
     /// <summary>
     /// <para>A class which provides the base class for asynchronous
@@ -126,10 +127,10 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization {
             // count is still unknown.
             IsInitializing = true;
             // OnlyOnRanToCompletion runs the continuation only when FetchCount succeeded, so
-            // task.Result cannot throw here. Dispatcher.Invoke moves the count update onto the UI
+            // task.Result cannot throw here. InvokeIfRequired moves the count update onto the UI
             // thread, because TakeNewCount resets the collection and raises change events. It
             // blocks the pool thread until that work has finished.
-            var t = FetchCount().ContinueWith(task => Dispatcher.Invoke(new Action(() => {
+            var t = FetchCount().ContinueWith(task => Dispatcher.InvokeIfRequired(new Action(() => {
                 try {
                     // Exceptions are caught and logged so that the flag below is still cleared on
                     // the dispatcher.

@@ -117,9 +117,9 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization
             if (eventArgs == null)
                 return;
 
-            // Invoke blocks the raising thread until the whole reset has finished on the
+            // InvokeIfRequired blocks the raising thread until the whole reset has finished on the
             // dispatcher thread.
-            Dispatcher.Invoke(() =>
+            Dispatcher.InvokeIfRequired(() =>
             {
                 // Marked unloaded before the notifications, so a listener that reads Count during
                 // the Reset gets a fresh load rather than the stale value.
