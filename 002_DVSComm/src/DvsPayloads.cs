@@ -88,16 +88,10 @@ namespace Dvs.Comm
         }
     }
 
+    /// <summary>The same raw view of the payload, under the name of the SSD internal messages.</summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    public class ssdInternal
+    public class ssdInternal : binary
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1036)]
-        public byte[] Data;
-
-        public void initData()
-        {
-            Data = new byte[1036];
-        }
     }
 
     /// <summary>The part every DVS payload starts with.</summary>
