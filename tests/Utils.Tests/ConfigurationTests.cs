@@ -57,6 +57,16 @@ namespace Utils.Tests
         {
             Assert.Equal("sms2", new SqlElement { ConnectionString = "Data Source=db;Initial Catalog=sms2;User Id=x" }.InitialCatalog);
             Assert.Equal(string.Empty, new SqlElement().InitialCatalog);
+
+            var file = new FileInfoElement { Directory = "C:\\Avasys\\Application", Name = "Foo.exe", Parameter = "-a 1" };
+            Assert.Equal("C:\\Avasys\\Application\\Foo.exe", file.FullName);
+            Assert.Equal("C:\\Avasys\\Application\\Foo.exe -a 1", file.Key);
+            Assert.Equal("Foo_-a_1", file.ServiceName);
+
+            var logging = new LoggingElement { Log4Path = Path.GetTempPath(), Log4ConfigPath = "relative/config" };
+            Assert.Equal(Path.GetTempPath(), logging.Log4Path);
+            Assert.Equal(At.Soldera.Sms2.Shared.Utils.Constants.LoggingConfigFolder, logging.Log4ConfigPath);
+            Assert.Equal(Path.GetDirectoryName(Path.GetDirectoryName(logging.Log4ConfigPath)), logging.SupportPath);
         }
     }
 }
