@@ -28,17 +28,19 @@ namespace Utils.Tests
             }
         }
 
-        static string Config(params string[] sections)
+        static string Config(params string[] sections) => Config("sms2configuration", typeof(Sms2ConfigurationSection), sections);
+
+        static string Config(string group, Type type, params string[] sections)
         {
             var declarations = "";
             var bodies = "";
             for (var i = 0; i < sections.Length; i += 2)
             {
-                declarations += "<section name=\"" + sections[i] + "\" type=\"" + typeof(Sms2ConfigurationSection).AssemblyQualifiedName + "\" />";
-                bodies += "<" + sections[i] + sections[i + 1] + "><CentralService><wcf serverPort=\"" + (100 + i) + "\" /></CentralService></" + sections[i] + ">";
+                declarations += "<section name=\"" + sections[i] + "\" type=\"" + type.AssemblyQualifiedName + "\" />";
+                bodies += "<" + sections[i] + sections[i + 1] + ">" + (type == typeof(Sms2ConfigurationSection) ? "<CentralService><wcf serverPort=\"" + (100 + i) + "\" /></CentralService>" : "") + "</" + sections[i] + ">";
             }
-            return "<?xml version=\"1.0\"?><configuration><configSections><sectionGroup name=\"sms2configuration\">" + declarations
-                + "</sectionGroup></configSections><sms2configuration>" + bodies + "</sms2configuration></configuration>";
+            return "<?xml version=\"1.0\"?><configuration><configSections><sectionGroup name=\"" + group + "\">" + declarations
+                + "</sectionGroup></configSections><" + group + ">" + bodies + "</" + group + "></configuration>";
         }
 
         [Fact]
@@ -50,6 +52,21 @@ namespace Utils.Tests
             Assert.Contains("chosen=mine default=False port=104", Run(config, ""));
             Assert.Contains("chosen=mine default=True port=104", Run(config, "-c=nowhere"));
             Assert.Contains("chosen=default default=True port=100", Run(Config("default", "", "lab", ""), "-c=nowhere"));
+        }
+
+        [Fact]
+        public void OtherSectionsLoad()
+        {
+            var mine = " name=\"" + Environment.MachineName + "\"";
+            Assert.Contains("chosen=lab", Run(Config("sms2ssdtesterconfiguration", typeof(Sms2SsdTesterConfigurationSection), "default", "", "lab", ""), "-kind=tester -c=lab"));
+            Assert.Contains("chosen=mine", Run(Config("sms2ssdunittestconfiguration", typeof(Sms2SsdUnitTestConfigurationSection), "default", "", "mine", mine), "-kind=unittest -c=nowhere"));
+            var sections = "<?xml version=\"1.0\"?><configuration><configSections>"
+                + "<section name=\"sms2ssdsystemsconfiguration\" type=\"" + typeof(SubsystemConfigurationSection).AssemblyQualifiedName + "\" />"
+                + "<section name=\"dbConfig\" type=\"" + typeof(DbExportConfigurationSection).AssemblyQualifiedName + "\" /></configSections>"
+                + "<sms2ssdsystemsconfiguration><Systems><add sms2system=\"1\" sms1system=\"2\" /><add sms2system=\"3\" sms1system=\"4\" /></Systems></sms2ssdsystemsconfiguration>"
+                + "<dbConfig server=\"db1\" user=\"u\" pass=\"p\" database=\"sms\" /></configuration>";
+            Assert.Contains("systems=2", Run(sections, "-kind=subsystem"));
+            Assert.Contains("server=db1 database=sms", Run(sections, "-kind=dbexport"));
         }
 
         [Fact]
