@@ -80,6 +80,15 @@ namespace Utils.Tests
             Assert.Equal("C:\\Avasys\\Application\\Foo.exe -a 1", file.Key);
             Assert.Equal("Foo_-a_1", file.ServiceName);
 
+            var support = Path.Combine(Path.GetTempPath(), "support");
+            var agent = new UpdateAgentElement { SupportPath = support };
+            Assert.Equal(support, agent.SupportPath);
+            Assert.Equal(Path.Combine(support, "Data"), agent.DataPath);
+            Assert.Equal(Path.Combine(support, "Data", "Info"), agent.InfoPath);
+            var server = new UpdateServerElement { AvasysPath = Path.Combine(Path.GetTempPath(), "avasys"), SupportPath = support };
+            Assert.Equal(support, server.SupportPath);
+            Assert.Equal(Path.Combine(Path.GetTempPath(), "avasys"), server.AvasysPath);
+
             var logging = new LoggingElement { Log4Path = Path.GetTempPath(), Log4ConfigPath = "relative/config" };
             Assert.Equal(Path.GetTempPath(), logging.Log4Path);
             Assert.Equal(At.Soldera.Sms2.Shared.Utils.Constants.LoggingConfigFolder, logging.Log4ConfigPath);
