@@ -21,7 +21,7 @@ namespace Utils.Tests
         {
             IndexTypeSettings.Add<Place>(new IndexTypeSettings(typeof(Place), Sorting.OrderBy("City"))
                 .AddFieldInfo("CacheId", IndexSearchTypes.Key)
-                .AddFieldInfo("City", IndexSearchTypes.Exact | IndexSearchTypes.Sort)
+                .AddFieldInfo("City", IndexSearchTypes.Exact | IndexSearchTypes.Sort | IndexSearchTypes.Value)
                 .AddFieldInfo("Rank", IndexSearchTypes.Exact | IndexSearchTypes.Sort, typeof(int)));
         }
 
@@ -77,6 +77,7 @@ namespace Utils.Tests
             Assert.True(indexer.HasResults(SearchRequest.Create(filter)).Value);
             Assert.True(indexer.HasResults(SearchRequest.Create(filter)).Value);
             Assert.Single(((JunctionCriterion)filter.RootCriterion).Criteria);
+            Assert.Equal(new[] { "Graz", "Linz Land", "Wien" }, indexer.GetDistinct("City").Value);
             Assert.Equal(2, indexer.IndexOf(SearchRequest.Create(Filter.Create()), "1").Value);
 
             indexer.WriteIndex(null, new[] { Places[0] }, new[] { new Place { CacheId = "2", City = "Steyr", Rank = 22 } });

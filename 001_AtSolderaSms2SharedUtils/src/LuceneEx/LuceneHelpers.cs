@@ -85,6 +85,12 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
                 {
                     actions.Add(new IndexingAction<T>(function, name, sort));
                 }
+
+                // Value fields are stored as "<name>_value", where GetDistinct reads them.
+                if (propertyInfo.Value.SearchType.HasFlag(IndexSearchTypes.Value))
+                {
+                    actions.Add(new IndexingAction<T>(AddStoredValue, name, false));
+                }
             }
 
             return actions;
@@ -108,6 +114,12 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
             {
                 doc.AddSort(string.Format("{0}_sort", idxName), valueString);
             }
+        }
+
+        public static void AddStoredValue<T>(this T item, Document doc, string name, bool sort)
+        {
+            var value = Convert.ToString(LateBindingCache.Instance.GetProperty<object>(item, name)) ?? string.Empty;
+            doc.Add(new Field(string.Format("{0}_value", name.ToLower()), value, Field.Store.YES, Field.Index.NO));
         }
 
         public static void AddIndexNatural<T>(this T item, Document doc, string name, bool sort)
