@@ -48,11 +48,22 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
             }
             else
             {
-                // BeginInvoke and a wait, as Mono's WindowsBase lacks Invoke(Action).
+                // BeginInvoke and a wait, as Mono's WindowsBase lacks Invoke(Action); an exception is
+                // handed back to the caller as Invoke does.
+                Exception error = null;
                 using (var done = new System.Threading.ManualResetEventSlim())
                 {
-                    dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() => { try { action(); } finally { done.Set(); } }));
+                    dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                    {
+                        try { action(); }
+                        catch (Exception exc) { error = exc; }
+                        finally { done.Set(); }
+                    }));
                     done.Wait();
+                }
+                if (error != null)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
                 }
             }
         }
