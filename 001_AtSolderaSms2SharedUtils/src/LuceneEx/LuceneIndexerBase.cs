@@ -289,7 +289,6 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
         /// </summary>
         /// <param name="sorting">The sorting.</param>
         protected virtual Sort CreateSort(ISortOrder sorting) {
-            var culture = this.IndexInfo.Culture ?? CultureInfo.CurrentUICulture;
             var sort = new Sort(sorting.SortFields
                                        .Select(i => new SortField(i.ToLuceneString(), SortFieldType.STRING,
                                                                   i.Direction.ToLuceneSort()))
