@@ -30,6 +30,8 @@ namespace ConfigProbe
                 default:
                     var section = Sms2ConfigurationSection.LoadConfiguration(properties, Console.WriteLine);
                     Console.WriteLine("chosen={0} default={1} port={2}", section.SectionInformation.Name, Sms2ConfigurationSection.IsDefault, section.CentralService.Wcf.ServerPort);
+                    foreach (var application in section.ExternalApplications.AllIds)
+                        Console.WriteLine("application={0} {1}", application.Path, application.Mode);
                     break;
             }
         }

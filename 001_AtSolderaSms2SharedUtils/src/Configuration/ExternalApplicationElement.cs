@@ -13,7 +13,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
     {
         public ExternalApplicationElement[] AllIds
         {
-            get { return BaseGetAllKeys().Cast<ExternalApplicationElement>().ToArray(); }
+            get { return this.Cast<ExternalApplicationElement>().ToArray(); }
         }
 
         protected override ConfigurationElement CreateNewElement()

@@ -1,7 +1,6 @@
 /*
  * Holds object id elements, written as add entries, and returns them all at once through AllIds.
- * Each element serves as its own key, so BaseGetAllKeys yields the elements themselves and the
- * cast in AllIds succeeds.
+ * Each element serves as its own key; AllIds casts the elements the collection enumerates.
  */
 using System.Configuration;
 using System.Linq;
@@ -21,7 +20,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
         {
             get
             {
-                return this.BaseGetAllKeys().Cast<SmsObjectIdElement>().ToArray();
+                return this.Cast<SmsObjectIdElement>().ToArray();
             }
         }
 

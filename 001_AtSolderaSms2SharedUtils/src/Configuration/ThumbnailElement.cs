@@ -1,8 +1,8 @@
 /*
  * Describes thumbnail triggers in configuration. A thumbnail element holds an optional collection
  * of triggers, and each trigger extends the sms object id element with an optional collection of
- * URI elements. Both collections use each element itself as its key, so AllIds can cast the keys
- * straight back to the element type and return every configured entry as an array.
+ * URI elements. Both collections use each element itself as its key; AllIds casts the elements
+ * each collection enumerates and returns every configured entry as an array.
  */
 using System.Configuration;
 using System.Linq;
@@ -13,10 +13,10 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
     public class UriElementCollection : ConfigurationElementCollection
     {
         /// <summary>
-        /// The keys are the element instances themselves, so casting them yields the configured
+        /// The collection enumerates its elements, so casting them yields the configured
         /// UriElement objects.
         /// </summary>
-        public UriElement[] AllIds { get { return this.BaseGetAllKeys().Cast<UriElement>().ToArray(); } }
+        public UriElement[] AllIds { get { return this.Cast<UriElement>().ToArray(); } }
 
         protected override ConfigurationElement CreateNewElement()
         {
@@ -42,7 +42,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
     [ConfigurationCollection(typeof(SmsObjectIdElement))]
     public class ThumbnailTriggerCollection : ConfigurationElementCollection
     {
-        public ThumbnailTriggerElement[] AllIds { get { return this.BaseGetAllKeys().Cast<ThumbnailTriggerElement>().ToArray(); } }
+        public ThumbnailTriggerElement[] AllIds { get { return this.Cast<ThumbnailTriggerElement>().ToArray(); } }
 
         protected override ConfigurationElement CreateNewElement()
         {

@@ -1,6 +1,6 @@
 /*
  * Holds the cameras that a video alarm trigger activates, each written as an add entry. Every
- * camera element is its own key, so AllIds casts the keys from BaseGetAllKeys back to
+ * camera element is its own key; AllIds casts the elements the collection enumerates back to
  * VideoAlarmCameraElement and returns them in collection order.
  */
 using System.Configuration;
@@ -21,7 +21,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
         {
             get
             {
-                return this.BaseGetAllKeys().Cast<VideoAlarmCameraElement>().ToArray();
+                return this.Cast<VideoAlarmCameraElement>().ToArray();
             }
         }
 

@@ -1,7 +1,7 @@
 /*
  * Holds the objects that can trigger a video alarm. CreateNewElement builds
- * VideoAlarmTriggerElement instances and each element is its own key, so the cast in AllIds over
- * BaseGetAllKeys succeeds. It yields every trigger with its camera list.
+ * VideoAlarmTriggerElement instances and each element is its own key; AllIds casts the elements
+ * the collection enumerates. It yields every trigger with its camera list.
  */
 using System.Configuration;
 using System.Linq;
@@ -21,7 +21,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
         {
             get
             {
-                return this.BaseGetAllKeys().Cast<VideoAlarmTriggerElement>().ToArray();
+                return this.Cast<VideoAlarmTriggerElement>().ToArray();
             }
         }
 
