@@ -65,15 +65,11 @@ namespace Dvs.Comm
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public class LSS_T_CONNECT
     {
-        public LSS_T_Process_ID Process_ID;
-        public UInt32 Unit;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public class LSS_T_LIC_FEATURE
     {
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
-        public string FeatureId;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -113,29 +109,128 @@ namespace Dvs.Comm
         }
     }
 
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_EmAscii : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_CamControl : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Transmit_Request : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Transmit_Command : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Transmit_Response : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Transmit_Reply : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_InitSmsComm : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Frame_Request : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Frame_Response : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Frame_Confirm : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Frame_Delete : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Frame_Stop : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Error_Data : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_ArcSeg_Stat : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Subscription : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_DB_Repl_Request : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_DB_Repl_Response : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_DB_Version : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Db_Updated : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_EventLine : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_ArchiveAction : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_ArchiveAction2 : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Cmd_Control : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Cmd_Reply : DVS_T_INTERNAL { }
-    [StructLayout(LayoutKind.Sequential, Pack = 1)] public class DVS_T_Hi : DVS_T_INTERNAL { }
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_EmAscii : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_CamControl : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Transmit_Request : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Transmit_Command : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Transmit_Response : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Transmit_Reply : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_InitSmsComm : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Frame_Request : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Frame_Response : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Frame_Confirm : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Frame_Delete : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Frame_Stop : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Error_Data : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_ArcSeg_Stat : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Subscription : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_DB_Repl_Request : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_DB_Repl_Response : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_DB_Version : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Db_Updated : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_EventLine : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_ArchiveAction : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_ArchiveAction2 : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Cmd_Control : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Cmd_Reply : DVS_T_INTERNAL
+    {
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public class DVS_T_Hi : DVS_T_INTERNAL
+    {
+    }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the sorting collection of ContinuousLinq (the fork the project used is not served):
-// a read-only view of a source list kept in sorted order. It follows the source's
+// a read-only view of a source list kept in the order of the comparer it is given. It follows the source's
 // CollectionChanged and its items' PropertyChanged and sorts again on each change.
 using System;
 using System.Collections.Generic;
@@ -22,24 +22,20 @@ namespace ContinuousLinq.Collections
     public class SortingReadOnlyContinuousCollection<TSource, TKey> : OrderedReadOnlyContinuousCollection<TSource>, IDisposable
     {
         private readonly IList<TSource> source;
-        private readonly Func<TSource, TKey> keySelector;
-        private readonly bool descending;
         private readonly IComparer<TSource> comparer;
         private readonly ObservableCollection<TSource> sorted;
         private readonly List<INotifyPropertyChanged> watched = new List<INotifyPropertyChanged>();
 
         public SortingReadOnlyContinuousCollection(IList<TSource> list, Expression<Func<TSource, TKey>> keySelectorExpression,
-            bool descending, bool isDisposingGroup, CancellationToken cancellationToken, IComparer<TSource> comparer = null)
-            : this(list, keySelectorExpression.Compile(), descending, comparer, new ObservableCollection<TSource>())
+            bool descending, bool isDisposingGroup, CancellationToken cancellationToken, IComparer<TSource> comparer)
+            : this(list, comparer, new ObservableCollection<TSource>())
         {
         }
 
-        private SortingReadOnlyContinuousCollection(IList<TSource> list, Func<TSource, TKey> keySelector, bool descending,
-            IComparer<TSource> comparer, ObservableCollection<TSource> sorted) : base(sorted)
+        private SortingReadOnlyContinuousCollection(IList<TSource> list, IComparer<TSource> comparer, ObservableCollection<TSource> sorted)
+            : base(sorted)
         {
             source = list;
-            this.keySelector = keySelector;
-            this.descending = descending;
             this.comparer = comparer;
             this.sorted = sorted;
             if (source is INotifyCollectionChanged observable)
@@ -79,10 +75,7 @@ namespace ContinuousLinq.Collections
         private void Resort()
         {
             var items = source.ToList();
-            var order = comparer != null
-                ? items.OrderBy(item => item, comparer)
-                : descending ? items.OrderByDescending(keySelector) : items.OrderBy(keySelector);
-            var result = order.ToList();
+            var result = items.OrderBy(item => item, comparer).ToList();
             Watch(result);
             for (int i = 0; i < result.Count; i++)
             {

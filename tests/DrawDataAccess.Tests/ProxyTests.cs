@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Data;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -78,7 +79,7 @@ namespace DrawDataAccess.Tests
                 Assert.Equal("corp", Assert.Single(proxy.GetUserDomains(new SessionContext("s"), 1)).Name);
                 var table = proxy.GetSms2Objects(new SessionContext("s"), 1, 1031, false, -1);
                 Assert.Equal("Sms2Objects", table.TableName);
-                Assert.Equal("Gate", Assert.Single(table.Rows.Cast()).Field<string>("Location"));
+                Assert.Equal("Gate", Assert.Single(table.AsEnumerable()).Field<string>("Location"));
                 Assert.Equal(1, proxy.GetSms2ObjectsAsync(new SessionContext("s"), 1, 1031, false).CompleteNr);
                 Assert.True(callback.Replies.TryTake(out var reply, 10000));
                 Assert.Equal("cam", reply.Data.Rows[0]["Item"]);
@@ -87,15 +88,5 @@ namespace DrawDataAccess.Tests
                 Assert.True(SpinWait.SpinUntil(() => store.Sessions.Count == 0, TimeSpan.FromSeconds(10)));
             }
         }
-    }
-
-    static class RowExtensions
-    {
-        public static IEnumerable<System.Data.DataRow> Cast(this System.Data.DataRowCollection rows)
-        {
-            foreach (System.Data.DataRow row in rows) yield return row;
-        }
-
-        public static T Field<T>(this System.Data.DataRow row, string name) => (T)row[name];
     }
 }

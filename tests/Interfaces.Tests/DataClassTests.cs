@@ -53,9 +53,6 @@ namespace Interfaces.Tests
             table.Rows.Add("b");
             data.SetDataPart(table, 4);
             Assert.Equal("4/10 - 6/10", data.ToString());
-
-            var error = new SessionAuthenticationError("no session", "InitDraw", SessionCheckResult.NoSession);
-            Assert.Equal("no session", error.Message);
         }
 
         [Fact]

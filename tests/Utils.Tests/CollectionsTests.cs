@@ -23,7 +23,7 @@ namespace Utils.Tests
         public Item Parent { get; set; }
         public string Name { get => name; set => SetProperty(ref name, value, () => Name); }
         public int Size { get => size; set => SetProperty(ref size, value, nameof(Size)); }
-        public void RaiseAll() => OnPropertyChanged(string.Empty);
+        public void ResizeQuietlyAndRaiseAll(int size) { this.size = size; OnPropertyChanged((string)null); }
     }
 
     public class CollectionsTests
@@ -113,14 +113,14 @@ namespace Utils.Tests
 
             var sync = new PropertySynchronizer()
                 .PropSync(() => source.Name, () => target.Name, SyncMode.TwoWay)
-                .PropSync(() => source.Size, () => target.Name, size => "size " + size);
-            Assert.Equal("size 2", target.Name);
+                .PropSync(() => source.Size, () => target.Size, size => size * 10);
+            Assert.Equal(20, target.Size);
             source.Name = "b";
             Assert.Equal("b", target.Name);
             target.Name = "c";
             Assert.Equal("c", source.Name);
-            source.RaiseAll();
-            Assert.Contains(target.Name, new[] { "c", "size 2" });
+            source.ResizeQuietlyAndRaiseAll(5);
+            Assert.Equal(50, target.Size);
 
             sync.Dispose();
             source.Name = "d";

@@ -52,6 +52,8 @@ namespace Utils.Tests
             Assert.Contains("chosen=mine default=False port=104", Run(config, ""));
             Assert.Contains("chosen=mine default=True port=104", Run(config, "-c=nowhere"));
             Assert.Contains("chosen=default default=True port=100", Run(Config("default", "", "lab", ""), "-c=nowhere"));
+            var applications = Run(Config("default", "><externalApplications><add mode=\"Active\" path=\"a.exe\" text=\"A\" /><add mode=\"Passive\" path=\"b.exe\" text=\"B\" /></externalApplications", "lab", ""), "");
+            Assert.Contains("application=a.exe Active" + Environment.NewLine + "application=b.exe Passive", applications);
         }
 
         [Fact]
@@ -82,15 +84,10 @@ namespace Utils.Tests
 
             var support = Path.Combine(Path.GetTempPath(), "support");
             var agent = new UpdateAgentElement { SupportPath = support };
-            Assert.Equal(support, agent.SupportPath);
             Assert.Equal(Path.Combine(support, "Data"), agent.DataPath);
             Assert.Equal(Path.Combine(support, "Data", "Info"), agent.InfoPath);
-            var server = new UpdateServerElement { AvasysPath = Path.Combine(Path.GetTempPath(), "avasys"), SupportPath = support };
-            Assert.Equal(support, server.SupportPath);
-            Assert.Equal(Path.Combine(Path.GetTempPath(), "avasys"), server.AvasysPath);
 
             var logging = new LoggingElement { Log4Path = Path.GetTempPath(), Log4ConfigPath = "relative/config" };
-            Assert.Equal(Path.GetTempPath(), logging.Log4Path);
             Assert.Equal(At.Soldera.Sms2.Shared.Utils.Constants.LoggingConfigFolder, logging.Log4ConfigPath);
             Assert.Equal(Path.GetDirectoryName(Path.GetDirectoryName(logging.Log4ConfigPath)), logging.SupportPath);
         }

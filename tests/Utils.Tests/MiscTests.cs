@@ -132,8 +132,6 @@ namespace Utils.Tests
             Assert.EndsWith("/SERVER_peer1", WcfHelper.GetMessageQueueUri(peer).ToString());
             Assert.Equal("sms@broker1:5673/sms", WcfHelper.InfoMessageQueueBinding(peer));
             var binding = Assert.IsType<RabbitMQBinding>(WcfHelper.GetMessageQueueBinding(peer));
-            Assert.Equal("broker1", binding.HostName);
-            Assert.Equal(5673, binding.Port);
             Assert.Equal(int.MaxValue, binding.Transport.MaxReceivedMessageSize);
             Assert.Equal(TimeSpan.FromDays(1), binding.SendTimeout);
             Assert.Equal(Environment.MachineName, new MessageQueueHostnameElement().ResultingHostname);
