@@ -54,7 +54,7 @@ namespace At.Soldera.Sms2.Shared.Base
 
         public static DateTime Trim(this DateTime date, long roundTicks)
         {
-            return new DateTime(date.Ticks - (date.Ticks % roundTicks));
+            return new DateTime(date.Ticks - (date.Ticks % roundTicks), date.Kind);
         }
     }
 }

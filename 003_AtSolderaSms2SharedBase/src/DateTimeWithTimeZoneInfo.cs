@@ -265,7 +265,7 @@ namespace At.Soldera.Sms2.Shared.Base
 
         public DateTimeWithTimeZoneInfo Subtract(TimeSpan ts)
         {
-            return new DateTimeWithTimeZoneInfo(this.utcTime.Subtract(ts), this.timezoneUtcOffset);
+            return new DateTimeWithTimeZoneInfo(this.utcTime.Subtract(ts), this.timezoneUtcOffset, this.dst);
         }
 
         public DateTimeWithTimeZoneInfo Add(TimeSpan ts)

@@ -19,6 +19,7 @@ namespace Base.Tests
             Assert.Equal(utc, utc.MakeLocal().ToUniversalTime());
             Assert.Null(((DateTime?)null).MakeUtc());
             Assert.Equal(new DateTime(2021, 3, 4, 5, 6, 7).Ticks, utc.Trim(TimeSpan.TicksPerSecond).Ticks);
+            Assert.Equal(DateTimeKind.Local, utc.ToLocalTime().Trim(TimeSpan.TicksPerSecond).Kind);
         }
 
         [Fact]

@@ -25,6 +25,7 @@ namespace Base.Tests
             Assert.Equal(new DateTime(2020, 7, 1, 12, 1, 0), later.ToOriginalTime());
             Assert.True((summer + TimeSpan.FromHours(1)).Dst);
             Assert.True((summer - TimeSpan.FromHours(1)).Dst);
+            Assert.Equal(new DateTime(2020, 7, 1, 11, 0, 0), summer.Subtract(TimeSpan.FromHours(1)).ToOriginalTime());
             Assert.True(summer.AddDays(1).Dst && summer.AddTicks(1).Dst && summer.AddYears(1).Dst);
             Assert.Equal(TimeSpan.FromMinutes(1), later - summer);
             Assert.True(later > summer && summer < later && later >= summer);

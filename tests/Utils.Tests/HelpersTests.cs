@@ -21,6 +21,8 @@ namespace Utils.Tests
         public int Add(int step) => Count += step;
         public static string Twice(string text) => text + text;
         public static int Zero() => 0;
+        public T Get<T>(string name) => default(T);
+        public bool TryFind(string text, out int at) => (at = text.Length) > 0;
     }
 
     public class Registry : Singleton<Registry> { }
@@ -40,6 +42,9 @@ namespace Utils.Tests
             Assert.Equal(0, cache.InvokeStatic<int>(typeof(Counter), "Zero"));
             Assert.Equal(4, LateBindingCache.GetGetterDelegate<Counter>("Count")(counter));
             Assert.Throws<ArgumentNullException>(() => cache.Invoke(null, "Next"));
+            Assert.True(cache.Invoke<bool>(counter, "TryFind", "ab", 0));
+            Assert.Equal(2, cache.GetProperty<int>(new System.Text.StringBuilder("ab"), "Length"));
+            Assert.Equal(1, cache.GetProperty<int>(new List<string> { "a" }, "Count"));
         }
 
         [Fact]

@@ -50,7 +50,10 @@ namespace Utils.Tests
             var collection = new VirtualizingCollection<Item>(source, 10, UiDispatcher.Value);
             Assert.Equal(25, collection.Count);
             Assert.Equal("n12", collection[12].Data.Name);
-            Assert.True(source.Fetches > 0);
+            var fetches = source.Fetches;
+            Assert.True(fetches > 0);
+            Assert.Equal("n12", collection[12].Data.Name);
+            Assert.Equal(fetches, source.Fetches);
             Assert.Equal(12, collection.IndexOf(collection[12]));
 
             var resets = 0;

@@ -1,6 +1,7 @@
 /*
  * Builds late-bound delegates for methods and property accessors from compiled expression trees,
- * so that LateBinding calls them by name without reflection on each call.
+ * so that LateBinding calls them by name without reflection on each call. A method that a compiled
+ * expression can't call (generic, by-ref or pointer parameters) is called through reflection.
  */
 using System.Linq;
 using System.Reflection;
@@ -14,6 +15,11 @@ namespace At.Soldera.Sms2.Shared.Utils.Expression
         /// <summary>A delegate that calls the method on the instance (ignored for a static method) with the arguments.</summary>
         public static DynamicMethodDelegate CreateMethodDelegate(MethodInfo method)
         {
+            if (method.ContainsGenericParameters || method.ReturnType.IsByRef || method.ReturnType.IsPointer
+                || method.GetParameters().Any(p => p.ParameterType.IsByRef || p.ParameterType.IsPointer))
+            {
+                return (instance, arguments) => method.Invoke(instance, arguments);
+            }
             var instance = Expr.Parameter(typeof(object), "instance");
             var arguments = Expr.Parameter(typeof(object[]), "arguments");
             var parameters = method.GetParameters()

@@ -53,11 +53,20 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
                 Exception error = null;
                 using (var done = new System.Threading.ManualResetEventSlim())
                 {
-                    dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() =>
+                    dispatcher.BeginInvoke(DispatcherPriority.Send, (Action)(() =>
                     {
-                        try { action(); }
-                        catch (Exception exc) { error = exc; }
-                        finally { done.Set(); }
+                        try
+                        {
+                            action();
+                        }
+                        catch (Exception exc)
+                        {
+                            error = exc;
+                        }
+                        finally
+                        {
+                            done.Set();
+                        }
                     }));
                     done.Wait();
                 }

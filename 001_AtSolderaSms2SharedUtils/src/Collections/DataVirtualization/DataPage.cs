@@ -68,6 +68,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization
                 this.Items.Add(this.CreateDataWrapper(idx, wrapper => wrapper.Data = newItems[i]));
             }
 
+            this.IsPopulated = true;
             this.IsUiPopulated = true;
         }
 

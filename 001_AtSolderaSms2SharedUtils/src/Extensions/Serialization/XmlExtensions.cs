@@ -11,6 +11,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
     public static class XmlExtensions
     {
         private static readonly Encoding BinEncoding = Encoding.GetEncoding(1252);
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, bool> XmlSerializable = new System.Collections.Concurrent.ConcurrentDictionary<Type, bool>();
 
         public static byte[] ToXml<T>(this T instance, CompressionType compression = CompressionType.None)
         {
@@ -179,7 +180,21 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
 
         static XmlSerializer GetSerializer(this Type type)
         {
-            return new XmlSerializer(type, (SerializationConfig.KnownTypes ?? Type.EmptyTypes).Where(t => t != type && type.IsAssignableFrom(t)).ToArray());
+            return new XmlSerializer(type, (SerializationConfig.KnownTypes ?? Type.EmptyTypes).Where(t => t != type && XmlSerializable.GetOrAdd(t, CanSerialize)).ToArray());
+        }
+
+        /// <summary>Whether XmlSerializer takes the type; some registered contracts it can't.</summary>
+        static bool CanSerialize(Type type)
+        {
+            try
+            {
+                new XmlSerializer(type);
+                return true;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
         }
     }
 }
