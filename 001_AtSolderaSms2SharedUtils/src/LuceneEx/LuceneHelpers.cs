@@ -86,6 +86,12 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
                     actions.Add(new IndexingAction<T>(function, name, sort));
                 }
 
+                // Case-sensitive fields are indexed as "<name>_case" as well, where CaseSensitiveExact searches.
+                if (propertyInfo.Value.SearchType.HasFlag(IndexSearchTypes.CaseSensitive))
+                {
+                    actions.Add(new IndexingAction<T>(AddIndexCase, name, false));
+                }
+
                 // Value fields are stored as "<name>_value", where GetDistinct reads them.
                 if (propertyInfo.Value.SearchType.HasFlag(IndexSearchTypes.Value))
                 {
@@ -110,10 +116,17 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
             var valueString = value.ToLower();
             var idxName = name.ToLower();
             doc.AddIndexValue(idxName, valueString.Replace(" ", string.Empty));
+            doc.AddIndexValue(string.Format("{0}_space", idxName), valueString.Replace(" ", "_"));
             if (sort)
             {
                 doc.AddSort(string.Format("{0}_sort", idxName), valueString);
             }
+        }
+
+        public static void AddIndexCase<T>(this T item, Document doc, string name, bool sort)
+        {
+            var value = LateBindingCache.Instance.GetProperty<string>(item, name) ?? string.Empty;
+            doc.Add(new Field(string.Format("{0}_case", name.ToLower()), value, Field.Store.NO, Field.Index.NOT_ANALYZED));
         }
 
         public static void AddStoredValue<T>(this T item, Document doc, string name, bool sort)

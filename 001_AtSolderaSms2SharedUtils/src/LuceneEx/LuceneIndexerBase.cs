@@ -289,8 +289,9 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
         /// </summary>
         /// <param name="sorting">The sorting.</param>
         protected virtual Sort CreateSort(ISortOrder sorting) {
+            var culture = new CultureFieldComparerSource(this.IndexInfo.Culture ?? CultureInfo.CurrentUICulture);
             var sort = new Sort(sorting.SortFields
-                                       .Select(i => new SortField(i.ToLuceneString(), SortFieldType.STRING,
+                                       .Select(i => new SortField(i.ToLuceneString(), culture,
                                                                   i.Direction.ToLuceneSort()))
                                        .ToArray());
 
