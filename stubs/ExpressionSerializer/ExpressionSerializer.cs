@@ -1,7 +1,8 @@
 // Stand-in for the ExpressionSerializer library (not served by any registry): writes a LINQ
 // expression tree to an XElement and reads it back, for the node kinds a filter lambda holds:
 // lambdas, parameters, member access, constants, unary and binary operators, conversions,
-// conditionals and method calls. Types are written by assembly-qualified name.
+// conditionals and method calls. A part that uses no parameter (a captured local, a new DateTime,
+// an array) is written as the value it has. Types are written by assembly-qualified name.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -27,6 +28,10 @@ namespace ExpressionSerializer
 
         private static XElement Write(Expression e)
         {
+            if (!(e is ConstantExpression) && !(e is LambdaExpression) && !new ParameterFinder().Finds(e))
+            {
+                e = Expression.Constant(Expression.Lambda(e).Compile().DynamicInvoke(), e.Type);
+            }
             var x = new XElement(e.NodeType.ToString(), new XAttribute("Type", e.Type.AssemblyQualifiedName));
             switch (e)
             {
@@ -37,7 +42,11 @@ namespace ExpressionSerializer
                     x.Add(new XAttribute("Name", p.Name ?? string.Empty));
                     break;
                 case ConstantExpression c:
-                    if (c.Value != null)
+                    if (c.Value is Array array)
+                    {
+                        x.Add(array.Cast<object>().Select(item => new XElement("Item", TypeDescriptor.GetConverter(c.Type.GetElementType()).ConvertToInvariantString(item))));
+                    }
+                    else if (c.Value != null)
                     {
                         x.Add(new XAttribute("Value", TypeDescriptor.GetConverter(c.Type).ConvertToInvariantString(c.Value)));
                     }
@@ -82,6 +91,23 @@ namespace ExpressionSerializer
                 method.GetGenericArguments().Select(t => new XElement("GenericArgument", t.AssemblyQualifiedName)));
         }
 
+        private sealed class ParameterFinder : ExpressionVisitor
+        {
+            private bool found;
+
+            public bool Finds(Expression e)
+            {
+                Visit(e);
+                return found;
+            }
+
+            protected override Expression VisitParameter(ParameterExpression node)
+            {
+                found = true;
+                return node;
+            }
+        }
+
         private sealed class Reader
         {
             private readonly Dictionary<string, ParameterExpression> parameters = new Dictionary<string, ParameterExpression>();
@@ -106,6 +132,11 @@ namespace ExpressionSerializer
                         return parameter;
                     case ExpressionType.Constant:
                         var value = x.Attribute("Value");
+                        if (type.IsArray)
+                        {
+                            var converter = TypeDescriptor.GetConverter(type.GetElementType());
+                            return Expression.NewArrayInit(type.GetElementType(), x.Elements("Item").Select(i => Expression.Constant(converter.ConvertFromInvariantString(i.Value), type.GetElementType())));
+                        }
                         return Expression.Constant(value == null ? null : TypeDescriptor.GetConverter(type).ConvertFromInvariantString(value.Value), type);
                     case ExpressionType.MemberAccess:
                         var declaring = Type.GetType((string)x.Attribute("DeclaringType"), true);

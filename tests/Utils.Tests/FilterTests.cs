@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using At.Soldera.Sms2.Shared.Utils;
 using At.Soldera.Sms2.Shared.Utils.LuceneEx;
 using Lucene.Net.Index;
@@ -45,6 +46,19 @@ namespace Utils.Tests
             Assert.False(filter(new Place { City = "Wien", Rank = 7 }));
             Assert.False(filter(new Place { City = "Graz", Rank = 10 }));
             Assert.Null(serializer.Deserialize("<broken"));
+
+            var minRank = 5;
+            var prefix = "G";
+            var captured = serializer.Deserialize(serializer.Serialize(p => p.Rank > minRank && p.City.StartsWith(prefix)));
+            Assert.True(captured(new Place { City = "Graz", Rank = 7 }));
+            Assert.False(captured(new Place { City = "Graz", Rank = 5 }));
+            var ranks = serializer.Deserialize(serializer.Serialize(p => new[] { 3, 22 }.Contains(p.Rank)));
+            Assert.True(ranks(new Place { Rank = 22 }));
+            Assert.False(ranks(new Place { Rank = 7 }));
+            var dates = new FilterSerializer<Func<DateTime, bool>>();
+            var before = dates.Deserialize(dates.Serialize(d => d < new DateTime(2016, 1, 1)));
+            Assert.True(before(new DateTime(2015, 12, 31)));
+            Assert.False(before(new DateTime(2016, 1, 1)));
         }
     }
 }
