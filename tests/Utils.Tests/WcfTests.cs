@@ -80,30 +80,39 @@ namespace Utils.Tests
         }
 
         [Fact]
-        public void DuplexServiceAndClientTalk()
+        public void DuplexClientReachesAServerThatComesUpLaterAndComesBack()
         {
-            var config = new WcfElement { ServerPort = FreePort(), ServiceName = "chat", ServerIp = "127.0.0.1", ReconnectTime = 500 };
+            var config = new WcfElement { ServerPort = FreePort(), ServiceName = "chat", ServerIp = "127.0.0.2", ReconnectTime = 500 };
+            var callback = new ChatCallback();
+            var client = new WcfBase<IChat>(callback, 10, 10);
+            var online = new ManualResetEventSlim();
+            var offline = new ManualResetEventSlim();
+            var echoed = new ManualResetEventSlim();
+            client.OnlineChanged += (s, e) => (client.IsOnline ? online : offline).Set();
+            client.EchoReceived += (s, e) => echoed.Set();
+            client.Start(config);
+            client.EchoTimerValueMax = 1;
+
             using (new LoopbackChatHost(config))
             {
-                var callback = new ChatCallback();
-                var client = new WcfBase<IChat>(callback, 10, 10) { EchoTimerValueMax = 1 };
-                var online = new ManualResetEventSlim();
-                var echoed = new ManualResetEventSlim();
-                client.OnlineChanged += (s, e) => { if (client.IsOnline) online.Set(); };
-                client.EchoReceived += (s, e) => echoed.Set();
-                client.Start(config);
-
                 Assert.True(online.Wait(TimeSpan.FromSeconds(30)), "client never went online");
                 Assert.Equal("open", ChatService.Log.Take());
                 var answer = client.Server.Say("hello");
-                Assert.Contains("127.0.0.1", answer);
+                Assert.Contains("127.0.0.", answer);
                 Assert.True(callback.Heard.TryTake(out var heard, 5000));
                 Assert.Equal("HELLO", heard);
                 Assert.True(echoed.Wait(TimeSpan.FromSeconds(30)), "no echo");
+                offline.Reset();
+                online.Reset();
+            }
 
+            Assert.True(offline.Wait(TimeSpan.FromSeconds(60)), "client stayed online");
+            using (new LoopbackChatHost(config))
+            {
+                Assert.True(online.Wait(TimeSpan.FromSeconds(60)), "client did not come back");
+                Assert.Contains("127.0.0.", client.Server.Say("again"));
                 client.Dispose();
-                Assert.True(ChatService.Log.TryTake(out var closed, 5000));
-                Assert.Equal("close", closed);
+                Assert.Contains("close", ChatService.Log.GetConsumingEnumerable(new CancellationTokenSource(5000).Token));
             }
         }
     }

@@ -317,11 +317,12 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             // Start
             this.EchoTimerValueMax = 3;
 
-            // a channel that can't be created (where CreateChannel connects at once) moves on to the next address
+            // a channel that can't be created (where CreateChannel connects at once) moves on to the next address;
+            // when none can, the open timer creates the proxy again
             for (var tries = this.addresses.Count; ; )
             {
                 try { this.CreateProxy(); break; }
-                catch (Exception exc) when (--tries > 0) { Logger.WarnFast("Creating the server proxy", exc); }
+                catch (Exception exc) { Logger.WarnFast("Creating the server proxy", exc); if (--tries <= 0) break; }
             }
 
             if (this.openTimer == null)
@@ -404,8 +405,12 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                         obj.Close();
                     }
 
+                    // an aborted channel is closed already; disposing it again waits out the close timeout on Mono
                     var disposable = obj as IDisposable;
-                    disposable?.Dispose();
+                    if (obj.State != CommunicationState.Closed)
+                    {
+                        disposable?.Dispose();
+                    }
                 }
             }
             catch (Exception exc)
@@ -434,7 +439,9 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
 
             WcfBase<TClient>.Logger.Trace("Creating the server proxy");
 
-            var factory = this.addresses.Count > 1 ? null : this.channelFactory;
+            // built for each proxy: the next address may need another binding, and Mono disposes the inner
+            // factory with a channel that failed
+            DuplexChannelFactory<TClient> factory = null;
 
             Binding binding;
             Uri uri;
@@ -711,7 +718,14 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                     if (obj1 == null)
                     {
                         WcfBase<TClient>.Logger.DebugFast("WCF Channel was empty.");
-                        return;
+                        if (!this.ShallReconnect)
+                        {
+                            return;
+                        }
+
+                        try { this.CreateProxy(); }
+                        catch (Exception exc) { WcfBase<TClient>.Logger.DebugFast("Creating the server proxy", exc); return; }
+                        obj1 = (IChannel)server;
                     }
 
                     WcfBase<TClient>.Logger.TraceFormatFast("WCF Channel to {0} is in State {1}.", this.Endpoint.Uri, obj1.State);
@@ -738,6 +752,10 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                             catch (Exception exc)
                             {
                                 WcfBase<TClient>.Logger.WarnFast("Server.Echo", exc);
+
+                                // a channel that stays open after a failed call (Mono) reconnects as a faulted one
+                                try { this.InnerChannelFaulted(obj1, EventArgs.Empty); }
+                                catch (Exception exc1) { WcfBase<TClient>.Logger.DebugFast("Creating the server proxy", exc1); }
                             }
                         }
                     }
