@@ -65,7 +65,7 @@ namespace At.Soldera.Sms2.Shared.Interfaces
         {
             get
             {
-                return System.IO.Path.Combine("\\", this.BaseDirectory.ToString(), this.Path ?? string.Empty);
+                return System.IO.Path.Combine(System.IO.Path.DirectorySeparatorChar.ToString(), this.BaseDirectory.ToString(), this.Path ?? string.Empty);
 
             }
         }
@@ -79,7 +79,7 @@ namespace At.Soldera.Sms2.Shared.Interfaces
             get
             {
                 var fullpath = this.FullPath;
-                return fullpath.Substring(fullpath.LastIndexOf('\\') + 1); 
+                return fullpath.Substring(fullpath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1); 
             }
         }
 
@@ -206,7 +206,7 @@ namespace At.Soldera.Sms2.Shared.Interfaces
         {
             get
             {
-                return System.IO.Path.Combine("\\", this.BaseDirectory.ToString(), this.Path ?? string.Empty);
+                return System.IO.Path.Combine(System.IO.Path.DirectorySeparatorChar.ToString(), this.BaseDirectory.ToString(), this.Path ?? string.Empty);
 
             }
         }
@@ -220,7 +220,7 @@ namespace At.Soldera.Sms2.Shared.Interfaces
             get
             {
                 var fullpath = this.FullPath;
-                return fullpath.Substring(fullpath.LastIndexOf('\\') + 1); 
+                return fullpath.Substring(fullpath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1); 
             }
         }
         

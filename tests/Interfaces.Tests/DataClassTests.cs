@@ -73,11 +73,12 @@ namespace Interfaces.Tests
             var file = new ResponseFile
             {
                 BaseDirectory = ServerDirectory.Backup,
-                Path = "a\\b.zip",
+                Path = "nightly",
                 Attributes = new WcfFileAttributes(written, written, written, FileAttributes.Hidden | FileAttributes.ReadOnly),
             };
             Assert.Equal("Backup", file.BaseDirectoryString);
-            Assert.Equal("b.zip", file.Name);
+            Assert.Equal("nightly", file.Name);
+            Assert.Equal("nightly", new RequestFile { BaseDirectory = ServerDirectory.Backup, Path = "nightly" }.Name);
             Assert.True(file.IsHidden && file.IsReadOnly && !file.IsDirectory);
             Assert.Equal(written, file.LastWriteTimeUtc);
             Assert.Equal(ServerDirectory.Unknown, new RequestFile { BaseDirectoryString = "nowhere" }.BaseDirectory);

@@ -53,17 +53,17 @@ namespace Utils.Tests
     public class WcfStreamedTests
     {
         [Fact]
-        public void StreamedClientReachesTheHost()
+        public void StreamedClientReachesAHostThatComesUpLater()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var config = new WcfElement { ServerPort = port, ServiceName = "files", ServerIp = "127.0.0.2", ReconnectTime = 60000 };
+            var config = new WcfElement { ServerPort = port, ServiceName = "files", ServerIp = "127.0.0.2", ReconnectTime = 1000 };
+            var client = new WcfStreamedBase<IFiles>(10);
+            client.Start(config);
             using (new LoopbackFileHost(config))
             {
-                var client = new WcfStreamedBase<IFiles>(10);
-                client.Start(config);
                 Assert.True(SpinWait.SpinUntil(() => client.IsOnline, TimeSpan.FromSeconds(30)), "never online");
                 // going online is the first call on the streamed channel; Mono fails every further call on
                 // a streamed net.tcp channel ("Preamble Ack Record is expected"), so no stream moves here

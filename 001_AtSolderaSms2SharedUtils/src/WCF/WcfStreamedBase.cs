@@ -312,6 +312,8 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 Logger.Error("Exception when closing the server proxy", ex);
             }
 
+            // the factory goes with its channel (Mono disposes it) and is built again for the next one
+            this.channelFactory = null;
             this.server = null;
         }
 
@@ -500,11 +502,20 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
 
                     Logger.TraceFast("Checking WCF Channel ...");
 
+                    // a channel that is gone, or that neither waits to open nor is open (Mono leaves one in
+                    // Opening when the server is not up), is created again
                     var ch = this.server as IChannel;
-                    if (ch == null)
+                    if (ch == null || (ch.State != CommunicationState.Created && ch.State != CommunicationState.Opened))
                     {
-                        Logger.DebugFast("WCF Channel was empty.");
-                        return;
+                        Logger.DebugFast("WCF Channel was empty or could not open.");
+                        if (!this.ShallReconnect)
+                        {
+                            return;
+                        }
+
+                        try { this.CreateProxy(); }
+                        catch (Exception ex) { Logger.DebugFast("Creating the server proxy", ex); return; }
+                        ch = (IChannel)this.server;
                     }
 
                     Logger.TraceFormatFast("WCF Channel to {0} is in State {1}.", this.Endpoint.Uri, ch.State);
