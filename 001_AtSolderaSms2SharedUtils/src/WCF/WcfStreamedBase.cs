@@ -283,6 +283,9 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
 
         private void CloseProxy()
         {
+            // the factory goes with its channel (Mono disposes it), and one whose channel could not be created
+            // is bound to the last address: the next proxy builds its own
+            this.channelFactory = null;
             if (this.server == null)
             {
                 return;
@@ -312,8 +315,6 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 Logger.Error("Exception when closing the server proxy", ex);
             }
 
-            // the factory goes with its channel (Mono disposes it) and is built again for the next one
-            this.channelFactory = null;
             this.server = null;
         }
 
