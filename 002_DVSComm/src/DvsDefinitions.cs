@@ -326,7 +326,7 @@ namespace Dvs.Comm
         [FieldOffset(0)]
         public DVS_T_S_un_w S_un_w;
         [FieldOffset(0)]
-        public Int64 S_addr;
+        public UInt32 S_addr;
     }
 
     // generated from comm\dvs\DvsSdt.h line 55

@@ -208,34 +208,42 @@ namespace Dvs.Comm
 
 		public DvsSession GetSession( DVS_T_SessionID inSessionId )
         {
-            DvsSession dvsSession;
-
-            if( sessions.TryGetValue( inSessionId, out dvsSession ) )
+            // callbacks of several native threads may ask for a new session at once
+            lock( sessions )
             {
+                DvsSession dvsSession;
+
+                if( sessions.TryGetValue( inSessionId, out dvsSession ) )
+                {
+                    return dvsSession;
+                }
+
+                IntPtr internalSessionObject = getSession( internalObject, inSessionId.ID, inSessionId.Unit );
+                dvsSession = new DvsSession( inSessionId, internalSessionObject );
+                sessions.Add( inSessionId, dvsSession );
+
                 return dvsSession;
             }
-
-            IntPtr internalSessionObject = getSession( internalObject, inSessionId.ID, inSessionId.Unit );
-            dvsSession = new DvsSession( inSessionId, internalSessionObject );
-            sessions.Add( inSessionId, dvsSession );
-
-            return dvsSession;
         }
 
         public DvsSession GetSessionEx( DVS_T_SessionID inSessionId, LSS_T_Process_ID sourcePrcId, uint sourceUnit )
         {
-            DvsSession dvsSession;
-
-            if( sessions.TryGetValue( inSessionId, out dvsSession ) )
+            // callbacks of several native threads may ask for a new session at once
+            lock( sessions )
             {
+                DvsSession dvsSession;
+
+                if( sessions.TryGetValue( inSessionId, out dvsSession ) )
+                {
+                    return dvsSession;
+                }
+
+                IntPtr internalSessionObject = getSession( internalObject, inSessionId.ID, inSessionId.Unit );
+                dvsSession = new DvsSession( inSessionId, internalSessionObject, sourcePrcId, sourceUnit ); // included exstension to STATUSREQUEST message 
+                sessions.Add( inSessionId, dvsSession );
+
                 return dvsSession;
             }
-
-            IntPtr internalSessionObject = getSession( internalObject, inSessionId.ID, inSessionId.Unit );
-            dvsSession = new DvsSession( inSessionId, internalSessionObject, sourcePrcId, sourceUnit ); // included exstension to STATUSREQUEST message 
-            sessions.Add( inSessionId, dvsSession );
-
-            return dvsSession;
         }
 
         public void StartProcess()
@@ -338,6 +346,8 @@ namespace Dvs.Comm
                 else
                 {
                     logger.ErrorFormat( "Entering Critical Section to stop DVS Process timed out! (30 seconds)" );
+                    // the native process still runs: it stays running, to be stopped again
+                    return;
                 }
 
                 isRunning = false;

@@ -485,7 +485,7 @@ namespace Dvs.Comm
             {
                 return false;
             }
-            return createClient(_this, in_FrmQueueSize, in_MsgQueueSize, IntPtr.Zero, in_Port, true, reconnectPeriode);
+            return createClient(_this, in_FrmQueueSize, in_MsgQueueSize, IntPtr.Zero, in_Port, true, reconnectPeriodeProgression ? reconnectPeriode : -reconnectPeriode);
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ namespace Dvs.Comm
     using System.IO;
     using System.Linq;
     using System.Runtime.InteropServices;
+    using System.Runtime.Serialization;
     using System.Runtime.Serialization.Formatters.Binary;
 
     [Serializable]
@@ -312,6 +313,24 @@ namespace Dvs.Comm
 
     }
 
+    /// <summary>
+    /// Binds only the message types of this library and the primitives and strings they hold, so received bytes build
+    /// no other object.
+    /// </summary>
+    internal sealed class MessageTypeBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            var type = Type.GetType(typeName + ", " + assemblyName);
+            var element = type;
+            while (element != null && element.IsArray)
+                element = element.GetElementType();
+            if (element == null || (element.Assembly != typeof(MessageTypeBinder).Assembly && !element.IsPrimitive && element != typeof(string)))
+                throw new SerializationException(string.Format("Type {0}, {1} is not a message type", typeName, assemblyName));
+            return type;
+        }
+    }
+
     [Serializable]
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public class LSS_T_Message
@@ -346,7 +365,7 @@ namespace Dvs.Comm
         public LSS_T_Message(Byte[] data)
         {
             var ms = new MemoryStream(data);
-            var serObj = new BinaryFormatter();
+            var serObj = new BinaryFormatter { Binder = new MessageTypeBinder() };
             try
             {
                 Header = (LSS_T_Message_Header)serObj.Deserialize(ms);

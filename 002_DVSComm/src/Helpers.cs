@@ -62,6 +62,7 @@ namespace Dvs.Comm
                     if (targettedNetworkEnabledAddressIpV4.Any(addr => addresses.Any(addr.Equals)))
                     {
                         resultCollection.Add(evaluator2(input));
+                        break;
                     }
                 }
             }
@@ -108,7 +109,7 @@ namespace Dvs.Comm
             // only add the first valid connection string format,
             // don't take partly in connectionstring as it has up
             // to 9 terms with = (sign, standards only use 6)
-            foreach (string connElement in connectionString.Split(';')) {
+            foreach (string connElement in connectionString.Split(';').Select(e => e.Trim())) {
                 if (connElement.StartsWith("data source=",
                             StringComparison.CurrentCultureIgnoreCase) ||
                     connElement.StartsWith("initial catalog=",

@@ -1,12 +1,22 @@
 using System;
 using System.Linq;
 using System.Net;
+using System.Runtime.InteropServices;
 using Dvs.Comm;
 using Dvs.Comm.Util;
 using Xunit;
 
 namespace DVSComm.Tests
 {
+    [Serializable]
+    public class Probe
+    {
+        public static bool Built;
+
+        [System.Runtime.Serialization.OnDeserialized]
+        void Deserialized(System.Runtime.Serialization.StreamingContext context) => Built = true;
+    }
+
     public class MessageTests
     {
         [Fact]
@@ -39,6 +49,13 @@ namespace DVSComm.Tests
         public void UnreadableBytesGiveAnUnspecifiedMessage()
         {
             Assert.Equal(LSS_T_Message_Type.MSG_Unspecified, new LSS_T_Message(new byte[] { 1, 2, 3 }).Header.Message_Type);
+
+            // bytes of another type build no object of it
+            Probe.Built = false;
+            var bytes = new System.IO.MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(bytes, new Probe());
+            Assert.Equal(LSS_T_Message_Type.MSG_Unspecified, new LSS_T_Message(bytes.ToArray()).Header.Message_Type);
+            Assert.False(Probe.Built);
         }
 
         [Fact]
@@ -56,6 +73,7 @@ namespace DVSComm.Tests
             Assert.Equal(data._60_ANNEX.ToString(), device.Annex_60.ToString());
             Assert.Equal("Priority=2, Shortcut=SC, Text=Door open, ", device.Annex_C7.ToString());
             Assert.Equal(data._AEM_ANNEX.ToString(), device.Annex_C7.ToString());
+            Assert.Equal(4, Marshal.SizeOf(typeof(DVS_T_ipv4)));
         }
 
         [Fact]
@@ -66,6 +84,7 @@ namespace DVSComm.Tests
             Assert.Contains(IPAddress.Loopback, Helpers.GetOwnAddresses());
             Assert.Equal("Data Source=db;user id=sa;password=x",
                 Helpers.ConvertConnectionString("Data Source=db;Provider=SQLOLEDB;user id=sa;password=x;Timeout=3"));
+            Assert.Equal("Data Source=db;Initial Catalog=sms2", Helpers.ConvertConnectionString("Data Source=db; Provider=SQLOLEDB; Initial Catalog=sms2"));
 
             var hosts = new[] { "nohost.invalid|127.0.0.1", "nohost.invalid" };
             var found = hosts.WithAnyEqualsIpAddress(h => h, h => "hit:" + h, new[] { IPAddress.Loopback }).ToList();

@@ -160,7 +160,7 @@ namespace Dvs.Comm.Util
                 catch
                 { }
             }
-            return input.Replace("?=", String.Empty).Replace("\r\n", String.Empty);
+            return input.Replace("?=", String.Empty).Replace("=\r\n", String.Empty).Replace("\r\n", String.Empty);
         }
 	}
 }
