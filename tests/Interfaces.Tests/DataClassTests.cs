@@ -4,6 +4,8 @@ using System.IO;
 using System.Runtime.Serialization;
 using At.Soldera.Sms2.Shared.DrawDataAccessLayer;
 using At.Soldera.Sms2.Shared.Interfaces;
+using At.Soldera.Sms2.Shared.Interfaces.Exceptions;
+using At.Soldera.Sms2.Shared.DynamicObjects.Element;
 using Xunit;
 
 namespace Interfaces.Tests
@@ -53,6 +55,25 @@ namespace Interfaces.Tests
             table.Rows.Add("b");
             data.SetDataPart(table, 4);
             Assert.Equal("4/10 - 6/10", data.ToString());
+        }
+
+        [Fact]
+        public void ExceptionsKeepTheirValuesAcrossTheBoundary()
+        {
+            T RoundTrip<T>(T error)
+            {
+                var stream = new MemoryStream();
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, error);
+                stream.Position = 0;
+                return (T)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
+            }
+
+            var retry = RoundTrip(new ClientRetryLaterException("busy", new SmsObjectId(), 30));
+            Assert.Equal(30, retry.RetryInSec);
+            Assert.NotNull(retry.Id);
+            var connected = RoundTrip(new ClientAlreadyConnectedException("twice", new SmsObjectId(), 90));
+            Assert.Equal(90, connected.ShutdownTimeout);
+            Assert.NotNull(connected.Id);
         }
 
         [Fact]

@@ -37,6 +37,13 @@ namespace At.Soldera.Sms2.Shared.Interfaces.Exceptions
         protected ClientSecurityException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext ctxt)
             : base(info, ctxt)
         {
+            Id = (SmsObjectId)info.GetValue("Id", typeof(SmsObjectId));
+        }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Id", Id, typeof(SmsObjectId));
         }
         public SmsObjectId Id { get; set; }
     }
@@ -59,6 +66,15 @@ namespace At.Soldera.Sms2.Shared.Interfaces.Exceptions
         protected ClientAlreadyConnectedException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext ctxt)
             : base(info, ctxt)
         {
+            Id = (SmsObjectId)info.GetValue("Id", typeof(SmsObjectId));
+            ShutdownTimeout = info.GetInt32("ShutdownTimeout");
+        }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Id", Id, typeof(SmsObjectId));
+            info.AddValue("ShutdownTimeout", ShutdownTimeout);
         }
         public SmsObjectId Id { get; set; }
 
@@ -96,6 +112,15 @@ namespace At.Soldera.Sms2.Shared.Interfaces.Exceptions
         protected ClientRetryLaterException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext ctxt)
             : base(info, ctxt)
         {
+            Id = (SmsObjectId)info.GetValue("Id", typeof(SmsObjectId));
+            RetryInSec = info.GetInt32("RetryInSec");
+        }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Id", Id, typeof(SmsObjectId));
+            info.AddValue("RetryInSec", RetryInSec);
         }
         public SmsObjectId Id { get; set; }
     }
@@ -110,6 +135,13 @@ namespace At.Soldera.Sms2.Shared.Interfaces.Exceptions
         protected ClientNotFoundException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext ctxt)
             : base(info, ctxt)
         {
+            Id = (SmsObjectId)info.GetValue("Id", typeof(SmsObjectId));
+        }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Id", Id, typeof(SmsObjectId));
         }
         public SmsObjectId Id { get; set; }
     }
@@ -124,6 +156,13 @@ namespace At.Soldera.Sms2.Shared.Interfaces.Exceptions
         protected ClientRemovedException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext ctxt)
             : base(info, ctxt)
         {
+            Id = (SmsObjectId)info.GetValue("Id", typeof(SmsObjectId));
+        }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Id", Id, typeof(SmsObjectId));
         }
         public SmsObjectId Id { get; set; }
     }
