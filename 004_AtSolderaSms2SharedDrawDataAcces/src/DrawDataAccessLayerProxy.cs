@@ -14,7 +14,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
   {
     private readonly WcfBase<IDrawDataAccessLayerService> client;
     private const long WCF_SEND_TMO = 600L;
-    private readonly bool startCalled;
+    private bool startCalled;
     private static readonly ILog Logger = LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
 
     public WcfBase<IDrawDataAccessLayerService> Client
@@ -44,6 +44,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       if (this.startCalled)
         return;
       this.client.Start(wcf);
+      this.startCalled = true;
     }
 
     public int Echo(int value)
