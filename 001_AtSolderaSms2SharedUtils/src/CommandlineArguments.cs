@@ -31,12 +31,12 @@ namespace At.Soldera.Sms2.Shared.Utils
 				{
 					case "-c":
 					case "-configuration":
-						// Both -c and -configuration map to the key configuration, so giving both,
-						// or one twice, makes Add throw.
-						newArgs.Add("configuration", arg[1]);
+						// Both -c and -configuration map to the key configuration; giving both,
+						// or one twice, keeps the last value.
+						newArgs["configuration"] = arg[1];
 						break;
 					default:
-						newArgs.Add(arg[0], arg[1]);
+						newArgs[arg[0]] = arg[1];
 						break;
 				}
 			}

@@ -31,9 +31,8 @@ namespace At.Soldera.Sms2.Shared.Utils
         {
             if (args != null && args.Count() > 0)
             {
-                // Each item is followed by sep, and TrimEnd then drops the trailing separators:
-                // {1, null, "a"} with ',' gives "1,null,a".
-                return args.Aggregate(string.Empty, (current, arg) => current + ((arg == null) ? "null" : arg.ToString()) + sep).TrimEnd(sep);
+                // The items are joined by sep: {1, null, "a"} with ',' gives "1,null,a".
+                return string.Join(sep.ToString(), args.Select(arg => (arg == null) ? "null" : arg.ToString()));
             }
 
             return string.Empty;

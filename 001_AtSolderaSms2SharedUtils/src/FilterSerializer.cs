@@ -21,8 +21,9 @@ namespace At.Soldera.Sms2.Shared.Utils
             {
                 return filter != null ? this.expressionSerializer.Serialize(filter).ToString() : null;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                logger.ErrorFormat("Error while serializing Expression Filter: {0}\n{1}", filter, ex);
                 return null;
             }
         }

@@ -147,19 +147,21 @@ namespace At.Soldera.Sms2.Shared.Utils {
         }
 
         protected static XmlSerializer GetSer(Type t) {
-            object serObj = Serializers[t];
-            if (serObj == null) {
-                if (Serializers.Count > MAX_ENTRIES) {
-                    if (Log.IsDebugEnabled) {
-                        Log.Debug($"Cleared Serializer Table after max entries ({MAX_ENTRIES}) was reached.");
+            lock (Serializers) {
+                object serObj = Serializers[t];
+                if (serObj == null) {
+                    if (Serializers.Count > MAX_ENTRIES) {
+                        if (Log.IsDebugEnabled) {
+                            Log.Debug($"Cleared Serializer Table after max entries ({MAX_ENTRIES}) was reached.");
+                        }
+                        Serializers.Clear();
                     }
-                    Serializers.Clear();
+                    XmlSerializer ser = new XmlSerializer(t);
+                    Serializers.Add(t, ser);
+                    return ser;
                 }
-                XmlSerializer ser = new XmlSerializer(t);
-                Serializers.Add(t, ser);
-                return ser;
+                return serObj as XmlSerializer;
             }
-            return serObj as XmlSerializer;
         }
     }
 

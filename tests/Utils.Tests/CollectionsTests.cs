@@ -42,6 +42,7 @@ namespace Utils.Tests
             dictionary["a"] = 3;
             Assert.True(dictionary.TryUpdate("a", 4, 3));
             Assert.Equal(5, dictionary.AddOrUpdate("a", k => 0, (k, v) => v + 1));
+            Assert.Equal(5, dictionary.GetOrAdd("a", 9));
             Assert.True(dictionary.TryRemove("b", out var removed));
             dictionary.Clear();
 
@@ -133,7 +134,8 @@ namespace Utils.Tests
             var subject = new Subject<int>();
             var deferred = subject.ObservableDefer();
             var seen = new List<int>();
-            deferred.Subscribe(seen.Add);
+            var replaying = new System.Threading.ManualResetEventSlim();
+            deferred.Subscribe(i => { if (i == 2) replaying.Wait(5000); seen.Add(i); });
             subject.OnNext(1);
             using (deferred.Defer())
             {
@@ -141,13 +143,16 @@ namespace Utils.Tests
                 subject.OnNext(3);
                 Assert.Equal(new[] { 1 }, seen);
             }
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => seen.Count == 3, 5000));
-            Assert.Equal(new[] { 1, 2, 3 }, seen);
+            // a value sent while the deferred ones replay comes after them
+            subject.OnNext(4);
+            replaying.Set();
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => seen.Count == 4, 5000));
+            Assert.Equal(new[] { 1, 2, 3, 4 }, seen);
 
             var buffers = new List<IList<int>>();
             subject.BufferWithRefreshTime(null).Subscribe(buffers.Add);
-            subject.OnNext(4);
-            Assert.Equal(new[] { 4 }, buffers.Single());
+            subject.OnNext(5);
+            Assert.Equal(new[] { 5 }, buffers.Single());
         }
     }
 }

@@ -75,6 +75,8 @@ namespace Utils.Tests
         public void ElementsComputeTheirValues()
         {
             Assert.Equal("sms2", new SqlElement { ConnectionString = "Data Source=db;Initial Catalog=sms2;User Id=x" }.InitialCatalog);
+            Assert.Equal("sms2", new SqlElement { ConnectionString = "Data Source=db; Initial Catalog='sms2'" }.InitialCatalog);
+            Assert.Equal("sms2", new SqlElement { ConnectionString = "Data Source=db;Database=sms2" }.InitialCatalog);
             Assert.Equal(string.Empty, new SqlElement().InitialCatalog);
 
             var file = new FileInfoElement { Directory = "C:\\Avasys\\Application", Name = "Foo.exe", Parameter = "-a 1" };

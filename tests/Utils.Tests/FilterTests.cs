@@ -33,6 +33,10 @@ namespace Utils.Tests
 
             var back = new BooleanQuery { { new TermQuery(new Term("city", "wien")), Occur.MUST }, { new TermQuery(new Term("rank", "3")), Occur.MUST } }.ToCriterion();
             Assert.Equal(2, ((JunctionCriterion)back).Criteria.Count);
+            var either = new BooleanQuery { { new TermQuery(new Term("city", "wien")), Occur.SHOULD }, { new TermQuery(new Term("city", "graz")), Occur.SHOULD } }.ToCriterion();
+            Assert.Equal(2, Assert.IsType<DisjunctionCriterion>(either).Criteria.Count);
+            var without = new BooleanQuery { { new TermQuery(new Term("city", "wien")), Occur.MUST }, { new TermQuery(new Term("rank", "3")), Occur.MUST_NOT } }.ToCriterion();
+            Assert.True(((FilterCriterion)((JunctionCriterion)without).Criteria.Last()).IsNot);
             Assert.Equal("a/b", "a/b".ToLuceneCacheId().ToRedisCacheId().Replace('~', '/'));
         }
 

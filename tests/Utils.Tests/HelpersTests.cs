@@ -45,6 +45,7 @@ namespace Utils.Tests
             Assert.True(cache.Invoke<bool>(counter, "TryFind", "ab", 0));
             Assert.Equal(2, cache.GetProperty<int>(new System.Text.StringBuilder("ab"), "Length"));
             Assert.Equal(1, cache.GetProperty<int>(new List<string> { "a" }, "Count"));
+            Assert.Equal(1, cache.GetProperty<int>(new System.Collections.Specialized.NameValueCollection { { "a", "b" } }, "Count"));
         }
 
         [Fact]
@@ -120,6 +121,8 @@ namespace Utils.Tests
             Assert.Equal(new byte[] { 1, 2 }, head);
             Assert.Equal(new byte[] { 1, 9, 2, 3, 4, 2, 3 }, bytes.InsertAt((byte)9, 1));
             Assert.Equal(new byte[] { 1, 7, 4, 7 }, bytes.ReplaceSequence(new byte[] { 2, 3 }, new byte[] { 7 }));
+            Assert.Equal(bytes, bytes.InsertAt(new byte[0], 1));
+            Assert.Equal(bytes, bytes.ReplaceSequence(new byte[0], new byte[] { 7 }));
             Assert.Equal(new byte[] { 1, 0, 3, 4, 0, 3 }, bytes.ReplaceWhere(b => b == 2, new byte[] { 0 }));
             Assert.Equal(3, bytes.FirstIndexOfCollection(new byte[] { 4, 2 }));
             Assert.Equal(1 ^ 2 ^ 3, new byte[] { 1, 2, 3 }.Xor());

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using At.Soldera.Sms2.Shared.Utils.Extensions.Serialization;
 using At.Soldera.Sms2.Shared.Utils.LuceneEx;
 using Lucene.Net.Documents;
 using Xunit;
@@ -81,6 +82,8 @@ namespace Utils.Tests
             Assert.True(indexer.HasResults(SearchRequest.Create(filter)).Value);
             Assert.True(indexer.HasResults(SearchRequest.Create(filter)).Value);
             Assert.Single(((JunctionCriterion)filter.RootCriterion).Criteria);
+            filter.TargetType = typeof(Place);
+            Assert.Equal(filter.ToSqlString(), filter.ToProto().FromProto<Filter>().ToSqlString());
             Assert.Equal(new[] { "Graz", "Linz Land", "Ötz", "Wien" }, indexer.GetDistinct("City").Value);
             Assert.Equal(3, indexer.IndexOf(SearchRequest.Create(Filter.Create()), "1").Value);
 

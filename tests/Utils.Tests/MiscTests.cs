@@ -134,6 +134,7 @@ namespace Utils.Tests
             var binding = Assert.IsType<RabbitMQBinding>(WcfHelper.GetMessageQueueBinding(peer));
             Assert.Equal(int.MaxValue, binding.Transport.MaxReceivedMessageSize);
             Assert.Equal(TimeSpan.FromDays(1), binding.SendTimeout);
+            Assert.Equal(binding.Scheme, WcfHelper.GetMessageQueueUri(peer).Scheme);
             Assert.Equal(Environment.MachineName, new MessageQueueHostnameElement().ResultingHostname);
         }
     }

@@ -88,6 +88,7 @@ namespace Utils.Tests
 
             Same(Gate, Gate.ToBin(CompressionType.GZip).FromBin<Camera>(CompressionType.GZip));
             Same(Gate, Gate.ToBin(CompressionType.Deflate).FromBin<Camera>(CompressionType.Deflate));
+            Assert.Equal("Tür Ωμέγα Дверь", "Tür Ωμέγα Дверь".Compress(CompressionType.GZip).Decompress(CompressionType.GZip));
         }
 
         [Fact]

@@ -75,6 +75,10 @@ namespace Utils.Tests
             var source = new NameSource();
             var collection = new AsyncVirtualizingCollection<Item>(source, 10, UiDispatcher.Value);
             Assert.True(SpinWait.SpinUntil(() => !collection.IsInitializing && collection.Count == 25, 5000));
+
+            // a count that can't be fetched ends the initializing all the same
+            var failing = new AsyncVirtualizingCollection<Item>(new NameSource { Items = null }, 10, UiDispatcher.Value);
+            Assert.True(SpinWait.SpinUntil(() => !failing.IsInitializing, 5000));
         }
     }
 }

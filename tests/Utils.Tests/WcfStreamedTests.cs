@@ -44,7 +44,7 @@ namespace Utils.Tests
         static ServiceHost WithLoopback(WcfElement config)
         {
             var host = new ServiceHost(typeof(FileService));
-            var binding = new NetTcpBinding(SecurityMode.None) { TransferMode = TransferMode.Streamed, MaxReceivedMessageSize = long.MaxValue };
+            var binding = new NetTcpBinding(SecurityMode.Transport) { TransferMode = TransferMode.Streamed, MaxReceivedMessageSize = long.MaxValue };
             host.AddServiceEndpoint(typeof(IFiles), binding, string.Format("net.tcp://{0}:{1}/{2}", config.ServerIp, config.ServerPort, config.ServiceName));
             return host;
         }

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.Threading;
 using At.Soldera.Sms2.Shared.Utils.Configuration;
 using At.Soldera.Sms2.Shared.Utils.WCF;
@@ -77,6 +78,16 @@ namespace Utils.Tests
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             return port;
+        }
+
+        [Fact]
+        public void CertificateChannelIsBuiltWithMessageSecurity()
+        {
+            var config = new WcfElement { ServerPort = FreePort(), ServiceName = "cert", ReceiveTimeOut = 77 };
+            using (var host = new WcfServiceHost<ChatService, IChat>(config, false))
+            {
+                Assert.Contains(host.Host.Description.Endpoints, e => e.Address.Uri.AbsolutePath == "/cert" && e.Binding is CustomBinding);
+            }
         }
 
         [Fact]

@@ -227,12 +227,12 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections
         /// </summary>
         /// <param name="key">The key.</param>
         /// <param name="value">A new value.</param>
-        /// <returns>The given value.</returns>
+        /// <returns>The value stored for the key, the given one when it was added.</returns>
         public new TValue GetOrAdd(TKey key, TValue value)
         {
             if (base.ContainsKey(key))
             {
-                base.GetOrAdd(key, value);
+                value = base.GetOrAdd(key, value);
             }
             else
             {

@@ -142,20 +142,20 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
             get
             {
                 string connectionString = this.ConnectionString;
-                // Parses without trimming or quote handling. Example: "Data Source=srv;Initial
-                // Catalog=Db1;User Id=u" gives the part "Initial Catalog=Db1". That part splits
-                // into "Initial Catalog" and "Db1", so Db1 is returned.
+                // Example: "Data Source=srv; Initial Catalog='Db1';User Id=u" gives the part
+                // " Initial Catalog='Db1'". That part splits into "Initial Catalog" and "Db1", so
+                // Db1 is returned.
                 var segments = connectionString.Split(new char[] { ';' });
                 foreach (var segment in segments)
                 {
                     // Splits on every equals sign, so only the text up to a second one is
                     // returned. A part with no equals sign yields null as its value.
                     var propval = segment.Split(new char[] { '=' });
-                    var prop = propval.FirstOrDefault();
-                    var val = propval.ElementAtOrDefault(1);
-                    // The key must match apart from case, with no surrounding spaces, so ";
-                    // Initial Catalog=Db1" is not matched. The first matching part wins.
-                    if (prop != null && prop.Equals("Initial Catalog", StringComparison.OrdinalIgnoreCase))
+                    var prop = propval.FirstOrDefault()?.Trim();
+                    var val = propval.ElementAtOrDefault(1)?.Trim().Trim('"', '\'');
+                    // The key, or its synonym Database, must match apart from case and
+                    // surrounding spaces. The first matching part wins.
+                    if (prop != null && (prop.Equals("Initial Catalog", StringComparison.OrdinalIgnoreCase) || prop.Equals("Database", StringComparison.OrdinalIgnoreCase)))
                     {
                         return val;
                     }

@@ -166,8 +166,16 @@ namespace At.Soldera.Sms2.Shared.Utils.Export
                                     footer
             );
 
-            ExportDataTableToExcelXml.WriteRows(writer, table);
-            ExportDataTableToExcelXml.EndExport(writer, footer, table.Rows.Count, noResultText);
+            try
+            {
+                ExportDataTableToExcelXml.WriteRows(writer, table);
+                ExportDataTableToExcelXml.EndExport(writer, footer, table.Rows.Count, noResultText);
+            }
+            finally
+            {
+                // a row that can't be written leaves the file closed, not locked
+                writer.Close();
+            }
         }
 
     }

@@ -220,7 +220,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
                     continue;
                 }
 
-                if (i == index)
+                if (i == index && insertSequence.GetLength() > 0)
                 {
                     for (var j = 0; j < insertSequence.GetLength(); j++)
                     {
@@ -271,7 +271,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
             // loop through every element of the source sequence.
             for (int i = 0; i < sequence.GetLength(); i++)
             {
-                if ((searchSequence.GetLength() + i) <= sequence.GetLength() && (sequence.Slice(i, searchSequence.GetLength()).SequenceEqual(searchSequence)))
+                if (searchSequence.GetLength() > 0 && (searchSequence.GetLength() + i) <= sequence.GetLength() && (sequence.Slice(i, searchSequence.GetLength()).SequenceEqual(searchSequence)))
                 {
                     result.AddRange(replacementSequence);
                     i += searchSequence.GetLength() - 1;

@@ -216,6 +216,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
 		private static void ConfigureDataContractMembers (this global::ProtoBuf.Meta.MetaType meta, bool autoMembers, ref int propIndex)
 		{
 			var members = GetDataMembers (meta.Type);
+			// numbers that members give themselves, which no unordered member may take
+			var orders = autoMembers ? new int[0] : members.Select(i => i.GetCustomAttribute<DataMemberAttribute>().Order).ToArray();
 
 			foreach (var member in members)
 			{
@@ -228,7 +230,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
 				{
 					if (autoMembers || customAttr.Order < 1)
 					{
-						propIndex += 1;
+						do propIndex += 1; while (orders.Contains(propIndex));
 						m = meta.AddField(propIndex, member.Name);
 						Trace.TraceInformation("added {0}.{1} with index {2}", meta.Type.FullName, member.Name, propIndex);
 					}
@@ -285,6 +287,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
 		private static void ConfigureCustomProtoMembers(this global::ProtoBuf.Meta.MetaType meta, bool autoMembers, ref int propIndex)
 		{
 			var members = GetCustomProtoMembers(meta.Type);
+			// numbers that members give themselves, which no unordered member may take
+			var orders = autoMembers ? new int[0] : members.Select(i => i.GetCustomAttribute<CustomProtoMemberAttribute>().Order).ToArray();
 
 			foreach (var member in members)
 			{
@@ -297,7 +301,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
 				{
 					if (autoMembers || customAttr.Order < 1)
 					{
-						propIndex += 1;
+						do propIndex += 1; while (orders.Contains(propIndex));
 						m = meta.AddField (propIndex, member.Name);
 						Trace.TraceInformation("added {0}.{1} with index {2}", meta.Type.FullName, member.Name, propIndex);
 					}

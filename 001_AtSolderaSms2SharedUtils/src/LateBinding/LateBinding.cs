@@ -86,19 +86,19 @@ namespace At.Soldera.Sms2.Shared.Utils.LateBinding
                     && p.CanWrite
                     && p.GetGetMethod() != null
                     && p.GetSetMethod() != null
-                ).ToDictionary(p => p.Name, p => p);
+                ).GroupBy(p => p.Name).ToDictionary(g => g.Key, g => g.First());
 
             ReadableProperties = TargetType.GetProperties(InstancePublicGet)
                 .Where(p =>
                     p.CanRead
                     && p.GetGetMethod() != null
-                ).ToDictionary(p => p.Name, p => p);
+                ).GroupBy(p => p.Name).ToDictionary(g => g.Key, g => g.First());
 
             WritableProperties = TargetType.GetProperties(InstancePublicSet)
                 .Where(p =>
                     p.CanWrite
                     && p.GetSetMethod() != null
-                ).ToDictionary(p => p.Name, p => p);
+                ).GroupBy(p => p.Name).ToDictionary(g => g.Key, g => g.First());
 
             Methods = GetMethodDict(InstancePublicInvoke);
             StaticMethods = GetMethodDict(StaticPublicInvoke);

@@ -50,7 +50,8 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
                     if (this.TargetTypeNameProtected != null)
                     {
                         Type.GetType(value);
-                        this.TargetType = this.TargetTypeNameProtected != null ? Type.GetType(value) : null;
+                        // the name is the full name, which Type.GetType finds only in this assembly and mscorlib
+                        this.TargetType = this.TargetTypeNameProtected != null ? Type.GetType(value) ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(value)).FirstOrDefault(t => t != null) : null;
                     }
                 }
             }

@@ -188,8 +188,23 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
                 return query.Clauses.First().ToCriterion(caseSensitive);
             }
 
+            // required and prohibited clauses are conjuncts; of the optional (should) ones, one must
+            // match where no clause is required
+            var optional = query.Clauses.Where(i => i.Occur == Occur.SHOULD).ToList();
             var result = Logical.And();
-            query.Clauses.ForAll(i => result.Add(i.ToCriterion(caseSensitive)));
+            query.Clauses.Except(optional).ForAll(i => result.Add(i.ToCriterion(caseSensitive)));
+            if (optional.Count > 0 && query.Clauses.All(i => i.Occur != Occur.MUST))
+            {
+                var any = Logical.Or();
+                optional.ForAll(i => any.Add(i.ToCriterion(caseSensitive)));
+                if (optional.Count == query.Clauses.Count)
+                {
+                    return any;
+                }
+
+                result.Add(any);
+            }
+
             return result;
         }
 
@@ -202,19 +217,24 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
             if (terms.Count == 1)
             {
                 Term term = terms.First();
+                FilterCriterion exact;
                 if (!caseSensitive || term.Field.Equals("dummy", StringComparison.OrdinalIgnoreCase))
                 {
-                    return Criterion.Exact(term.Field, term.Text);
+                    exact = Criterion.Exact(term.Field, term.Text);
                 }
                 else
                 {
-                    return Criterion.CaseSensitiveExact(term.Field, term.Text);
+                    exact = Criterion.CaseSensitiveExact(term.Field, term.Text);
                 }
+
+                // a prohibited (must not) clause is negated
+                return clause.Occur == Occur.MUST_NOT ? exact.Not() : exact;
             }
 
             else
             {
-                var result = Logical.Or();
+                // none of the terms of a prohibited clause may match
+                var result = clause.Occur == Occur.MUST_NOT ? (JunctionCriterion)Logical.And() : Logical.Or();
                 terms.ForAll(i =>
                 {
                     ExactCriterion txt;
@@ -225,7 +245,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
                     {
                         txt = Criterion.CaseSensitiveExact(i.Field, i.Text);
                     }
-                    result.Add(txt);
+                    result.Add(clause.Occur == Occur.MUST_NOT ? txt.Not() : txt);
 
                     
                 }

@@ -17,6 +17,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Observable
         private readonly IDisposable sourceObservableSubscription;
 
         private int deferCount;
+        private bool draining;
 
         public DeferObservable(IObservable<TSource> sourceObservable)
         {
@@ -41,28 +42,58 @@ namespace At.Soldera.Sms2.Shared.Utils.Observable
 
             return new DisposeDelegate<Task>(() =>
             {
-                Action[] executeActions = new Action[0];
+                var drain = false;
 
                 lock (deferLock)
                 {
-                    if (--deferCount == 0)
+                    // a drain already running takes on what was queued since
+                    if (--deferCount == 0 && !draining)
                     {
-                        IsDeferActive = false;
-                        executeActions = deferredActions.ToArray();
-                        deferredActions.Clear();
+                        drain = draining = true;
                     }
                 }
 
                 var task = Task.Factory.StartNew(() =>
                 {
-                    foreach (var action in executeActions)
+                    Action[] executeActions;
+                    // defer stays active until the queue is empty, so newer notifications queue behind the deferred ones
+                    while (drain && (executeActions = TakeDeferredActions()).Length > 0)
                     {
-                        action();
+                        foreach (var action in executeActions)
+                        {
+                            try
+                            {
+                                action();
+                            }
+                            catch (Exception ex)
+                            {
+                                Logger.Error("error on defered job execution", ex);
+                            }
+                        }
                     }
                 }, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
                 task.ContinueWith(c => Logger.Error("error on defered job execution", c.Exception), TaskContinuationOptions.OnlyOnFaulted);
                 return task;
             });
+        }
+
+        private Action[] TakeDeferredActions()
+        {
+            lock (deferLock)
+            {
+                var executeActions = deferCount == 0 ? deferredActions.ToArray() : new Action[0];
+                if (executeActions.Length == 0)
+                {
+                    IsDeferActive = deferCount > 0;
+                    draining = false;
+                }
+                else
+                {
+                    deferredActions.Clear();
+                }
+
+                return executeActions;
+            }
         }
 
         public IDisposable Subscribe(IObserver<TSource> observer)

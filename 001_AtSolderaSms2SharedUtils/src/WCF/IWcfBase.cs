@@ -2,7 +2,7 @@ using System.ServiceModel;
 
 namespace At.Soldera.Sms2.Shared.Utils.WCF
 {
-  [ServiceContract]
+  [ServiceContract(SessionMode = SessionMode.Required)]
   public interface IWcfBase {
     [OperationContract]
     int    Echo(int      value);

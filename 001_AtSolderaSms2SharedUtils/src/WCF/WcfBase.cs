@@ -342,6 +342,10 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
 
             if (server == null)
             {
+                // no proxy to close, but the open timer and the online handler end all the same
+                this.disposeOpenTimer = true;
+                this.openTimer?.Change(100, 100);
+                this.DisposeOnlineChangedHandler();
                 return;
             }
 
@@ -557,7 +561,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                     if (this.encryptionMode == WcfEncryptionMode.Encrypted)
                     {
                         var credentials = new ClientCredentials();
-                        credentials.ServiceCertificate.Authentication.CertificateValidationMode = X509CertificateValidationMode.None;
+                        credentials.ServiceCertificate.Authentication.CertificateValidationMode = X509CertificateValidationMode.ChainTrust;
                         credentials.ServiceCertificate.Authentication.RevocationMode = X509RevocationMode.NoCheck;
                         this.channelFactory.Endpoint.Behaviors.Remove(typeof(ClientCredentials));
                         this.channelFactory.Endpoint.Behaviors.Add(credentials);
@@ -635,14 +639,18 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             }
 
             WcfBase<TClient>.Logger.DebugFormatFast("WCF Channel to {0} faulted", this.Endpoint.Uri);
-            if (this.ShallReconnect)
+            // the open timer uses the server under the same lock
+            lock (this)
             {
-                this.CreateProxy();
-            }
-            else
-            {
-                this.SendEcho = false;
-                this.CloseProxy();
+                if (this.ShallReconnect)
+                {
+                    this.CreateProxy();
+                }
+                else
+                {
+                    this.SendEcho = false;
+                    this.CloseProxy();
+                }
             }
 
             this.HandleOnlineChanged();

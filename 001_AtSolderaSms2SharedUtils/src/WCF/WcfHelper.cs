@@ -126,7 +126,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
         /// <returns></returns>
         public static Uri GetMessageQueueUri(MessageQueuePeerElement mqconfig)
         {
-            return new Uri("soap.ampq:///" + GetMessageQueueName(mqconfig));
+            return new Uri("soap.amqp:///" + GetMessageQueueName(mqconfig));
         }
 
         /// <summary>

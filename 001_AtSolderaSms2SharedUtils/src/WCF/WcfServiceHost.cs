@@ -133,7 +133,8 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 {
                     int streamTimeRangeenMinutes = 300;
 
-                    //Rebinding for certificate
+                    //Rebinding for certificate: message security, whose symmetric element is tuned below
+                    netTcpBinding.Security.Mode = SecurityMode.Message;
                     var messageBinding = new CustomBinding(netTcpBinding);
                     var symmetricSecurity = messageBinding.Elements.Find<SymmetricSecurityBindingElement>();
                     symmetricSecurity.LocalClientSettings.MaxClockSkew = TimeSpan.FromMinutes(streamTimeRangeenMinutes);
@@ -235,7 +236,8 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
         public void Dispose()
         {
             if (host == null) { return; }
-            host.Close();
+            // a faulted host can't close; it is aborted
+            if (host.State == CommunicationState.Faulted) { host.Abort(); } else { host.Close(); }
             host = null;
         }
     }

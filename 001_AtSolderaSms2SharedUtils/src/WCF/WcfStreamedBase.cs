@@ -246,6 +246,10 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             this.disposing = true;
             if (this.server == null)
             {
+                // no proxy to close, but the open timer and the online handler end all the same
+                this.disposeOpenTimer = true;
+                this.openTimer?.Change(100, 100);
+                DisposeOnlineChangedHandler();
                 return;
             }
 
@@ -357,7 +361,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                     {
                         MaxReceivedMessageSize = long.MaxValue,
                         TransferMode = TransferMode.Streamed,
-                        Security = { Mode = SecurityMode.None, Transport = { ProtectionLevel = System.Net.Security.ProtectionLevel.None } }
+                        Security = { Mode = SecurityMode.Transport, Transport = { ProtectionLevel = System.Net.Security.ProtectionLevel.EncryptAndSign } }
                     };
                     if (tcpBinding.ReliableSession != null) tcpBinding.ReliableSession.Enabled = false;
 
@@ -442,14 +446,18 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             }
 
             Logger.DebugFormatFast("WCF Channel to {0} faulted", this.Endpoint.Uri);
-            if (this.ShallReconnect)
+            // the open timer uses the server under the same lock
+            lock (this)
             {
-                this.CreateProxy();
-            }
-            else
-            {
-                this.SendEcho = false;
-                this.CloseProxy();
+                if (this.ShallReconnect)
+                {
+                    this.CreateProxy();
+                }
+                else
+                {
+                    this.SendEcho = false;
+                    this.CloseProxy();
+                }
             }
             HandleOnlineChanged();
         }

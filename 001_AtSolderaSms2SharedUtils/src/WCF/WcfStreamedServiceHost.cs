@@ -81,7 +81,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 {
                     TransferMode = TransferMode.Streamed,
                     TransactionFlow = false,
-                    Security = { Mode = SecurityMode.None, Transport = { ProtectionLevel = System.Net.Security.ProtectionLevel.None }, Message = { ClientCredentialType = MessageCredentialType.None } },
+                    Security = { Mode = SecurityMode.Transport, Transport = { ProtectionLevel = System.Net.Security.ProtectionLevel.EncryptAndSign }, Message = { ClientCredentialType = MessageCredentialType.None } },
                     ReceiveTimeout = TimeSpan.MaxValue,
                     SendTimeout = TimeSpan.MaxValue,
                     MaxReceivedMessageSize = Int64.MaxValue,
@@ -117,7 +117,8 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
         public void Dispose()
         {
             if (Host == null) { return; }
-            Host.Close();
+            // a faulted host can't close; it is aborted
+            if (Host.State == CommunicationState.Faulted) { Host.Abort(); } else { Host.Close(); }
             Host = null;
         }
     }

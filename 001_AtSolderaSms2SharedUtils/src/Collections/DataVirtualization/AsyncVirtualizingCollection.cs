@@ -58,6 +58,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization {
         /// The amount of pages which are being loaded.
         /// </summary>
         private int pageLoadCount;
+        private readonly object pageLoadCountLock = new object();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="AsyncVirtualizingCollection{T}"/> class.
@@ -126,22 +127,21 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization {
             // Set before the fetch starts so bound views can show the initializing state while the
             // count is still unknown.
             IsInitializing = true;
-            // OnlyOnRanToCompletion runs the continuation only when FetchCount succeeded, so
-            // task.Result cannot throw here. InvokeIfRequired moves the count update onto the UI
-            // thread, because TakeNewCount resets the collection and raises change events. It
-            // blocks the pool thread until that work has finished.
+            // The continuation runs whether FetchCount succeeded or failed; a failed fetch throws
+            // at task.Result. InvokeIfRequired moves the count update onto the UI thread, because
+            // TakeNewCount resets the collection and raises change events. It blocks the pool
+            // thread until that work has finished.
             var t = FetchCount().ContinueWith(task => Dispatcher.InvokeIfRequired(new Action(() => {
                 try {
                     // Exceptions are caught and logged so that the flag below is still cleared on
                     // the dispatcher.
                     TakeNewCount(task.Result);
                 } catch (Exception ex) {
-                    Logger.Error("Error during TakeNewCount", ex);
+                    Logger.Error(task.IsFaulted ? "Error in FetchCount" : "Error during TakeNewCount", ex);
                 }
 
                 IsInitializing = false;
-            })),
-            TaskContinuationOptions.OnlyOnRanToCompletion);
+            })));
             t.ContinueWith(task => Logger.Error("Error in FetchCount", task.Exception), TaskContinuationOptions.OnlyOnFaulted);
         }
 
@@ -180,14 +180,19 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization {
         private void UpdateIsLoading(bool increment, int amount) {
             // oldCount detects crossing the zero boundary, so IsLoading is raised only on real
             // changes. Example: 0 plus 3 gives 3 and raises it; 3 minus 1 gives 2 and raises
-            // nothing; 1 minus 1 gives 0 and raises it again.
-            var oldCount = this.pageLoadCount;
-            if (increment) {
-                this.pageLoadCount += amount;
-                if (oldCount == 0 && this.pageLoadCount > 0) { OnPropertyChanged("IsLoading"); }
-            } else {
-                this.pageLoadCount -= amount;
-                if (oldCount > 0 && this.pageLoadCount == 0) { OnPropertyChanged("IsLoading"); }
+            // nothing; 1 minus 1 gives 0 and raises it again. Pages cancelled while queued are
+            // lowered before LoadPages adds them, so the count may dip below 0 on the way. The
+            // worker and the caller both count under the lock, and IsLoading is raised on the
+            // dispatcher.
+            lock (this.pageLoadCountLock) {
+                var oldCount = this.pageLoadCount;
+                if (increment) {
+                    this.pageLoadCount += amount;
+                    if (oldCount <= 0 && this.pageLoadCount > 0) { this.Dispatcher.BeginInvoke(new Action(() => OnPropertyChanged("IsLoading"))); }
+                } else {
+                    this.pageLoadCount -= amount;
+                    if (oldCount > 0 && this.pageLoadCount <= 0) { this.Dispatcher.BeginInvoke(new Action(() => OnPropertyChanged("IsLoading"))); }
+                }
             }
         }
 

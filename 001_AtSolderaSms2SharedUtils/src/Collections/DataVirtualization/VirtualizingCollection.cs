@@ -258,7 +258,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization
 
         int IList.IndexOf(object value)
         {
-            return IndexOf((DataWrapper<T>)value);
+            return value is DataWrapper<T> ? IndexOf((DataWrapper<T>)value) : -1;
         }
 
 

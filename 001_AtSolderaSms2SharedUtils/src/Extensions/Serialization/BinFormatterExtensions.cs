@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using At.Soldera.Sms2.Shared.Utils.Extensions.Sys;
@@ -170,7 +172,49 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
 
         private static BinaryFormatter GetFormatter()
         {
-            return new BinaryFormatter();
+            return new BinaryFormatter { Binder = new DataTypeBinder() };
+        }
+
+        /// <summary>
+        /// Binds the types of data only: those of other than the framework's assemblies, and of the framework primitives,
+        /// enums, strings, dates, times, guids, decimals and the collections of such types; a delegate or any other framework
+        /// type is refused, so bytes from elsewhere can't make the formatter build one.
+        /// </summary>
+        private sealed class DataTypeBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsDataType(type))
+                {
+                    throw new SerializationException(string.Format("Type {0}, {1} is not deserialized", typeName, assemblyName));
+                }
+
+                return type;
+            }
+
+            private static bool IsDataType(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsDataType(type.GetElementType());
+                }
+
+                if (type.IsGenericType && !type.GetGenericArguments().All(IsDataType))
+                {
+                    return false;
+                }
+
+                var name = type.Assembly.GetName().Name;
+                if (type.Assembly != typeof(object).Assembly && name != "System" && name != "System.Core" && !name.StartsWith("System.") && !name.StartsWith("Microsoft."))
+                {
+                    return !typeof(Delegate).IsAssignableFrom(type);
+                }
+
+                return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+                       || type == typeof(DateTimeOffset) || type == typeof(TimeSpan) || type == typeof(Guid) || type.Namespace == "System.Collections"
+                       || type.Namespace == "System.Collections.Generic" || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>));
+            }
         }
     }
 }

@@ -41,7 +41,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
 
             // Byte Buffer is null terminated and kills the byte buffer which is binary
             // Must use string encoding to get the compressed string bytes. Yuk!
-            return BinEncoding.GetString(Compress(BinEncoding.GetBytes(data), compression));
+            // The text itself goes in as UTF-8, which holds every character.
+            return BinEncoding.GetString(Compress(Encoding.UTF8.GetBytes(data), compression));
         }
 
         /// <summary>
@@ -114,7 +115,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
 
             // Byte Buffer is null terminated and kills the byte buffer which is binary
             // Must use string encoding to get the compressed string bytes. Yuk!
-            return BinEncoding.GetString(Decompress(BinEncoding.GetBytes(data), compression));
+            return Encoding.UTF8.GetString(Decompress(BinEncoding.GetBytes(data), compression));
         }
 
         /// <summary>

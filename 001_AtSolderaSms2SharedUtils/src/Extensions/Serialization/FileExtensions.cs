@@ -21,7 +21,9 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
             byte[] data = new byte[file.Length];
             using (FileStream stream = file.OpenRead())
             {
-                stream.Read(data, 0, data.Length);
+                int offset = 0, read;
+                while (offset < data.Length && (read = stream.Read(data, offset, data.Length - offset)) > 0)
+                    offset += read;
             }
 
             return data;

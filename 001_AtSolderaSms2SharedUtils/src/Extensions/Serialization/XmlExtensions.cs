@@ -12,6 +12,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
     {
         private static readonly Encoding BinEncoding = Encoding.GetEncoding(1252);
         private static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, bool> XmlSerializable = new System.Collections.Concurrent.ConcurrentDictionary<Type, bool>();
+        /// <summary>A serializer with extra types builds an assembly each time, so one is kept per type and known types.</summary>
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<Tuple<Type, Type[]>, XmlSerializer> Serializers = new System.Collections.Concurrent.ConcurrentDictionary<Tuple<Type, Type[]>, XmlSerializer>();
 
         public static byte[] ToXml<T>(this T instance, CompressionType compression = CompressionType.None)
         {
@@ -180,7 +182,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
 
         static XmlSerializer GetSerializer(this Type type)
         {
-            return new XmlSerializer(type, (SerializationConfig.KnownTypes ?? Type.EmptyTypes).Where(t => t != type && XmlSerializable.GetOrAdd(t, CanSerialize)).ToArray());
+            return Serializers.GetOrAdd(Tuple.Create(type, SerializationConfig.KnownTypes), key => new XmlSerializer(type, (key.Item2 ?? Type.EmptyTypes).Where(t => t != type && XmlSerializable.GetOrAdd(t, CanSerialize)).ToArray()));
         }
 
         /// <summary>Whether XmlSerializer takes the type; some registered contracts it can't.</summary>

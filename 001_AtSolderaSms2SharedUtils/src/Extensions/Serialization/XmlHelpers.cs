@@ -1,6 +1,7 @@
 namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Linq;
     using System.Xml;
@@ -100,6 +101,19 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
             return GetTypeFromName(fqName2);
         }
 
+        /// <summary>The types of an assembly; one with a dependency that can't be resolved gives those it can load.</summary>
+        private static IEnumerable<Type> GetLoadableTypes(System.Reflection.Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(t => t != null);
+            }
+        }
+
         private static Type GetTypeFromName(string name)
         {
             if (SerializationConfig.KnownTypes.HasItems())
@@ -110,10 +124,10 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
                 return possibleType;
             }
 
-            Type possibleTypeInCurrentAssemblies = (from a in AppDomain.CurrentDomain.GetAssemblies() from i in a.GetTypes() where i.FullName == name select i).FirstOrDefault();
+            Type possibleTypeInCurrentAssemblies = (from a in AppDomain.CurrentDomain.GetAssemblies() from i in GetLoadableTypes(a) where i.FullName == name select i).FirstOrDefault();
             if (possibleTypeInCurrentAssemblies != null) return possibleTypeInCurrentAssemblies;
 
-            Type possibleTypeByFqName = (from a in AppDomain.CurrentDomain.GetAssemblies() from i in a.GetTypes() where i.Name == name select i).FirstOrDefault();
+            Type possibleTypeByFqName = (from a in AppDomain.CurrentDomain.GetAssemblies() from i in GetLoadableTypes(a) where i.Name == name select i).FirstOrDefault();
             if (possibleTypeByFqName != null) return possibleTypeByFqName;
 
             return null;
