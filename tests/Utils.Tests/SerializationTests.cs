@@ -22,6 +22,15 @@ namespace Utils.Tests
         [DataMember(Order = 3), ProtoMember(3)] public int Zoom { get; set; }
     }
 
+    /// <summary>A contract whose unordered member must not take a number an ordered one has.</summary>
+    [DataContract]
+    public class Badge
+    {
+        [DataMember(Order = 1)] public string Holder { get; set; }
+        [DataMember] public string Note { get; set; }
+        [DataMember(Order = 2)] public int Level { get; set; }
+    }
+
     [DataContract]
     public class Site
     {
@@ -111,6 +120,8 @@ namespace Utils.Tests
             Assert.Equal(4, ((DomeCamera)dome.ToDataContract().FromDataContract<Camera>()).Zoom);
             var site = new Site { Cameras = new System.Collections.Generic.List<Camera> { dome } };
             Assert.Equal(4, ((DomeCamera)site.ToXml().FromXml<Site>().Cameras[0]).Zoom);
+            var badge = new Badge { Holder = "Ann", Note = "night", Level = 3 }.ToProto().FromProto<Badge>();
+            Assert.Equal("Ann/night/3", badge.Holder + "/" + badge.Note + "/" + badge.Level);
         }
     }
 }

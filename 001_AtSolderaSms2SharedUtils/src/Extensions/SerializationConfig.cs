@@ -216,7 +216,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
 		private static void ConfigureDataContractMembers (this global::ProtoBuf.Meta.MetaType meta, bool autoMembers, ref int propIndex)
 		{
 			var members = GetDataMembers (meta.Type);
-			// numbers that members give themselves, which no unordered member may take
+			// numbers that members give themselves, which no unordered member may take, as none may
+			// take the number of a field already added
 			var orders = autoMembers ? new int[0] : members.Select(i => i.GetCustomAttribute<DataMemberAttribute>().Order).ToArray();
 
 			foreach (var member in members)
@@ -230,7 +231,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
 				{
 					if (autoMembers || customAttr.Order < 1)
 					{
-						do propIndex += 1; while (orders.Contains(propIndex));
+						var taken = meta.GetFields().Select(i => i.FieldNumber).Concat(orders).ToArray();
+						do propIndex += 1; while (taken.Contains(propIndex));
 						m = meta.AddField(propIndex, member.Name);
 						Trace.TraceInformation("added {0}.{1} with index {2}", meta.Type.FullName, member.Name, propIndex);
 					}
@@ -287,7 +289,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
 		private static void ConfigureCustomProtoMembers(this global::ProtoBuf.Meta.MetaType meta, bool autoMembers, ref int propIndex)
 		{
 			var members = GetCustomProtoMembers(meta.Type);
-			// numbers that members give themselves, which no unordered member may take
+			// numbers that members give themselves, which no unordered member may take, as none may
+			// take the number of a field already added
 			var orders = autoMembers ? new int[0] : members.Select(i => i.GetCustomAttribute<CustomProtoMemberAttribute>().Order).ToArray();
 
 			foreach (var member in members)
@@ -301,7 +304,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions
 				{
 					if (autoMembers || customAttr.Order < 1)
 					{
-						do propIndex += 1; while (orders.Contains(propIndex));
+						var taken = meta.GetFields().Select(i => i.FieldNumber).Concat(orders).ToArray();
+						do propIndex += 1; while (taken.Contains(propIndex));
 						m = meta.AddField (propIndex, member.Name);
 						Trace.TraceInformation("added {0}.{1} with index {2}", meta.Type.FullName, member.Name, propIndex);
 					}
