@@ -4,6 +4,6 @@ set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build AtSolderaSms2Shared.slnx -nologo -v q
 case "${1:-}" in
-  test) dotnet test AtSolderaSms2Shared.slnx --no-build -nologo ;;
+  test) TZ=Europe/Vienna dotnet test AtSolderaSms2Shared.slnx --no-build -nologo ;;
   example) mono example/bin/Debug/net48/Example.exe "${@:2}" ;;
 esac
