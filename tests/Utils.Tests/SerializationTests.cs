@@ -31,6 +31,12 @@ namespace Utils.Tests
         [DataMember(Order = 2)] public int Level { get; set; }
     }
 
+    [Serializable]
+    public class Hook
+    {
+        public Action Run;
+    }
+
     [DataContract]
     public class Site
     {
@@ -73,6 +79,7 @@ namespace Utils.Tests
             var compression = CompressionType.None;
             Same(Gate, Gate.ToBin(compression).FromBin<Camera>(compression));
             Same(Gate, Gate.ToBinString(compression).FromBin(compression));
+            Assert.Throws<SerializationException>(() => new Hook { Run = Console.WriteLine }.ToBin().FromBin<Hook>());
             Same(Gate, Gate.ToDataContract(compression).FromDataContract<Camera>(compression));
             Same(Gate, Gate.ToDataContractString(compression).FromDataContractString<Camera>(compression));
             Same(Gate, Gate.ToXml(compression).FromXml<Camera>(compression));
