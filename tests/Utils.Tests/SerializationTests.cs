@@ -3,6 +3,7 @@ using System.IO;
 using System.Runtime.Serialization;
 using At.Soldera.Sms2.Shared.Utils.Extensions;
 using At.Soldera.Sms2.Shared.Utils.Extensions.Serialization;
+using At.Soldera.Sms2.Shared.Utils.Flow;
 using At.Soldera.Sms2.Shared.Utils.LuceneEx;
 using ProtoBuf;
 using Xunit;
@@ -80,6 +81,8 @@ namespace Utils.Tests
             Same(Gate, Gate.ToBin(compression).FromBin<Camera>(compression));
             Same(Gate, Gate.ToBinString(compression).FromBin(compression));
             Assert.Throws<SerializationException>(() => new Hook { Run = Console.WriteLine }.ToBin().FromBin<Hook>());
+            var result = new ListResult<string>(new[] { "a" }, 1, 0.5) { Errors = { new InvalidOperationException("x") } }.ToBin().FromBin<ListResult<string>>();
+            Assert.Equal("x/a", result.Errors[0].Message + "/" + result.Value[0]);
             Same(Gate, Gate.ToDataContract(compression).FromDataContract<Camera>(compression));
             Same(Gate, Gate.ToDataContractString(compression).FromDataContractString<Camera>(compression));
             Same(Gate, Gate.ToXml(compression).FromXml<Camera>(compression));

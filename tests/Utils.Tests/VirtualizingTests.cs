@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Threading;
 using At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization;
+using At.Soldera.Sms2.Shared.Utils.Extensions;
 using Xunit;
 
 namespace Utils.Tests
@@ -75,9 +76,14 @@ namespace Utils.Tests
             var source = new NameSource();
             var collection = new AsyncVirtualizingCollection<Item>(source, 10, UiDispatcher.Value);
             Assert.True(SpinWait.SpinUntil(() => !collection.IsInitializing && collection.Count == 25, 5000));
+            DataWrapper<Item> row = null;
+            UiDispatcher.Value.InvokeIfRequired(() => row = collection[13]);
+            Assert.True(SpinWait.SpinUntil(() => row.Data != null, 5000));
+            Assert.Equal("n13", row.Data.Name);
 
             // a count that can't be fetched ends the initializing all the same
             var failing = new AsyncVirtualizingCollection<Item>(new NameSource { Items = null }, 10, UiDispatcher.Value);
+            Assert.Equal(0, failing.Count);
             Assert.True(SpinWait.SpinUntil(() => !failing.IsInitializing, 5000));
         }
     }

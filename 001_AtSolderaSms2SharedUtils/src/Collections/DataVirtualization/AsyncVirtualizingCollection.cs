@@ -188,10 +188,10 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections.DataVirtualization {
                 var oldCount = this.pageLoadCount;
                 if (increment) {
                     this.pageLoadCount += amount;
-                    if (oldCount <= 0 && this.pageLoadCount > 0) { this.Dispatcher.BeginInvoke(new Action(() => OnPropertyChanged("IsLoading"))); }
+                    if (oldCount <= 0 && this.pageLoadCount > 0) { this.Dispatcher.BeginInvoke(DispatcherPriority.Send, new Action(() => OnPropertyChanged("IsLoading"))); }
                 } else {
                     this.pageLoadCount -= amount;
-                    if (oldCount > 0 && this.pageLoadCount <= 0) { this.Dispatcher.BeginInvoke(new Action(() => OnPropertyChanged("IsLoading"))); }
+                    if (oldCount > 0 && this.pageLoadCount <= 0) { this.Dispatcher.BeginInvoke(DispatcherPriority.Send, new Action(() => OnPropertyChanged("IsLoading"))); }
                 }
             }
         }

@@ -177,8 +177,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
 
         /// <summary>
         /// Binds the types of data only: those of other than the framework's assemblies, and of the framework primitives,
-        /// enums, strings, dates, times, guids, decimals and the collections of such types; a delegate or any other framework
-        /// type is refused, so bytes from elsewhere can't make the formatter build one.
+        /// enums, strings, dates, times, guids, decimals, exceptions and the collections of such types; a delegate or any other
+        /// framework type is refused, so bytes from elsewhere can't make the formatter build one.
         /// </summary>
         private sealed class DataTypeBinder : SerializationBinder
         {
@@ -212,8 +212,8 @@ namespace At.Soldera.Sms2.Shared.Utils.Extensions.Serialization
                 }
 
                 return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
-                       || type == typeof(DateTimeOffset) || type == typeof(TimeSpan) || type == typeof(Guid) || type.Namespace == "System.Collections"
-                       || type.Namespace == "System.Collections.Generic" || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>));
+                       || type == typeof(DateTimeOffset) || type == typeof(TimeSpan) || type == typeof(Guid) || typeof(Exception).IsAssignableFrom(type)
+                       || type.Namespace == "System.Collections" || type.Namespace == "System.Collections.Generic" || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>));
             }
         }
     }
