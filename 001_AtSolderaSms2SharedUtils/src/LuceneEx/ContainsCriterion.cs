@@ -42,7 +42,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
                                  @"([{0}]{1} LIKE '%{2}%')",
                                  Name == null ? null : Name.Replace("]", "]]"),
                                  IsNot ? " NOT" : string.Empty,
-                                 Value == null ? null : Value.Replace("'", "''").Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]"));
+                                 EscapeLike(Value));
         }
     }
 }

@@ -64,7 +64,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
         {
             var template = !IsNot ? "([{0}] LIKE '%{1}')" : "([{0}] NOT LIKE '%{1}')";
             return string.Format(template, (Name ?? string.Empty).Replace("]", "]]"),
-                                 (Value ?? string.Empty).Replace("'", "''").Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]"));
+                                 EscapeLike(Value ?? string.Empty));
         }
     }
 }

@@ -53,5 +53,13 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
         }
 
         protected abstract string GetSqlClause();
+
+        /// <summary>
+        /// The value as text of a LIKE pattern: quotes doubled, and the LIKE wildcards [, % and _ matched as themselves.
+        /// </summary>
+        protected static string EscapeLike(string value)
+        {
+            return value == null ? null : value.Replace("'", "''").Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]");
+        }
     }
 }

@@ -34,7 +34,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
         protected override string GetSqlClause()
         {
             var name = (this.Name ?? string.Empty).Replace("]", "]]");
-            var value = (this.Value ?? string.Empty).Replace("'", "''").Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]");
+            var value = EscapeLike(this.Value ?? string.Empty);
             return (!IsNot) ? string.Format("([{0}] LIKE '%{1}%')", name, value) : string.Format("([{0}] NOT LIKE '%{1}%')", name, value);
         }
     }

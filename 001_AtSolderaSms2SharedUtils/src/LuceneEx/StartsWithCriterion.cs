@@ -38,7 +38,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
 
         protected override string GetSqlClause()
         {
-            var value = Value != null ? Value.Replace("'", "''").Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]") : null;
+            var value = EscapeLike(Value);
             var name = Name != null ? Name.Replace("]", "]]") : null;
 
             if (!IsNot)
