@@ -108,7 +108,7 @@ namespace Utils.Tests
             {
                 Assert.True(online.Wait(TimeSpan.FromSeconds(30)), "client never went online");
                 Assert.Equal("open", ChatService.Log.Take());
-                var answer = client.Server.Say("hello");
+                var answer = Say(client, "hello");
                 Assert.Contains("127.0.0.", answer);
                 Assert.True(callback.Heard.TryTake(out var heard, 5000));
                 Assert.Equal("HELLO", heard);
@@ -121,10 +121,17 @@ namespace Utils.Tests
             using (new LoopbackChatHost(config))
             {
                 Assert.True(online.Wait(TimeSpan.FromSeconds(60)), "client did not come back");
-                Assert.Contains("127.0.0.", client.Server.Say("again"));
+                Assert.Contains("127.0.0.", Say(client, "again"));
                 client.Dispose();
                 Assert.Contains("close", ChatService.Log.GetConsumingEnumerable(new CancellationTokenSource(5000).Token));
             }
+        }
+
+        // Mono's duplex channel doesn't tell the replies of overlapping calls apart, and the open
+        // timer calls OpenSession and Echo under the client's lock: the test's calls take it too
+        static string Say(WcfBase<IChat> client, string text)
+        {
+            lock (client) { return client.Server.Say(text); }
         }
     }
 }
