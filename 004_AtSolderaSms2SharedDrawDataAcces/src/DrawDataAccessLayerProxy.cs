@@ -35,7 +35,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
 
     public DrawDataAccessLayerProxy(IDrawDataAccessLayerServiceCallback callback)
     {
-      this.client = new WcfBase<IDrawDataAccessLayerService>((object) callback, 600L, 60L);
+      this.client = new WcfBase<IDrawDataAccessLayerService>(callback, WCF_SEND_TMO, 60L);
       this.startCalled = false;
     }
 
@@ -199,7 +199,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       {
         this.HandleCommunicationError(ex, MethodInfo.GetCurrentMethod());
       }
-      return new Tuple<int, string>(0, (string) null);
+      return new Tuple<int, string>(0, null);
     }
 
     public bool IsF3003System(SessionContext context, int customer, int site)
@@ -210,7 +210,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -227,7 +227,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -244,7 +244,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -261,7 +261,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -278,7 +278,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -295,7 +295,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -312,7 +312,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -369,7 +369,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -386,7 +386,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -403,7 +403,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -433,7 +433,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -450,7 +450,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -467,7 +467,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -546,7 +546,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -563,7 +563,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -580,7 +580,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -597,7 +597,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -614,7 +614,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -631,7 +631,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -648,7 +648,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -665,7 +665,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -682,7 +682,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -699,7 +699,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -716,7 +716,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -795,7 +795,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -874,7 +874,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -980,7 +980,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -997,7 +997,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1014,7 +1014,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1031,7 +1031,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1048,7 +1048,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1065,7 +1065,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1082,7 +1082,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1116,7 +1116,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1132,7 +1132,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1160,7 +1160,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1177,7 +1177,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1194,7 +1194,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1211,7 +1211,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1228,7 +1228,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1245,7 +1245,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1262,7 +1262,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1279,7 +1279,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1296,7 +1296,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1313,7 +1313,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1330,7 +1330,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1467,13 +1467,13 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
 
     private void HandleCommunicationError(Exception exception, MethodBase method)
     {
-      log4net.Log4NetExtensions.WarnFormatFast(DrawDataAccessLayerProxy.Logger, "Communication Error: {0} when calling {1}", exception, (object) method);
+      Logger.WarnFormatFast("Communication Error: {0} when calling {1}", exception, method);
       throw exception;
     }
 
     private void HandleSessionError(Exception exception, MethodBase method)
     {
-      log4net.Log4NetExtensions.WarnFormatFast(DrawDataAccessLayerProxy.Logger, "Session Error: {0} when calling {1}", exception, (object) method);
+      Logger.WarnFormatFast("Session Error: {0} when calling {1}", exception, method);
       throw exception;
     }
 
@@ -1481,34 +1481,34 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
     {
       try
       {
-        return ((IDrawDataAccessLayerAsyncService) this.client.Server).GetSms2ObjectsAsync(sessionContext, customer, cultureLCID, graphicsDeviceSetsOnly, site);
+        return this.client.Server.GetSms2ObjectsAsync(sessionContext, customer, cultureLCID, graphicsDeviceSetsOnly, site);
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
         this.HandleCommunicationError(ex, MethodInfo.GetCurrentMethod());
       }
-      return (SmsObjectsAsyncData) null;
+      return null;
     }
 
     public SmsObjectsAsyncData GetSms2ObjectsAsync(SessionContext sessionContext, List<int> subsystem, int customer, int cultureLCID, bool graphicsDeviceSetsOnly, int site = -1)
     {
       try
       {
-        return ((IDrawDataAccessLayerAsyncService) this.client.Server).GetSms2ObjectsAsync(sessionContext, subsystem, customer, cultureLCID, graphicsDeviceSetsOnly, site);
+        return this.client.Server.GetSms2ObjectsAsync(sessionContext, subsystem, customer, cultureLCID, graphicsDeviceSetsOnly, site);
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
         this.HandleCommunicationError(ex, MethodInfo.GetCurrentMethod());
       }
-      return (SmsObjectsAsyncData) null;
+      return null;
     }
 
     public bool InitProcessDiagnostic()
@@ -1519,7 +1519,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       }
       catch (System.ServiceModel.FaultException<SessionAuthenticationError> ex)
       {
-        this.HandleSessionError((Exception) ex, MethodInfo.GetCurrentMethod());
+        this.HandleSessionError(ex, MethodInfo.GetCurrentMethod());
       }
       catch (Exception ex)
       {
@@ -1538,7 +1538,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       {
         this.HandleCommunicationError(ex, MethodInfo.GetCurrentMethod());
       }
-      return (SmsObjectId) null;
+      return null;
     }
 
     public List<At.Soldera.Sms2.Shared.DynamicObjects.Diagnostic.DiagnosticMethodInfo> GetProcessDiagnosticMethods()
@@ -1551,7 +1551,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       {
         this.HandleCommunicationError(ex, MethodInfo.GetCurrentMethod());
       }
-      return (List<At.Soldera.Sms2.Shared.DynamicObjects.Diagnostic.DiagnosticMethodInfo>) null;
+      return null;
     }
 
     public string CallMethod(string methodName, object[] parm)
@@ -1564,7 +1564,7 @@ namespace At.Soldera.Sms2.Shared.DrawDataAccessLayer
       {
         this.HandleCommunicationError(ex, MethodInfo.GetCurrentMethod());
       }
-      return (string) null;
+      return null;
     }
   }
 }
