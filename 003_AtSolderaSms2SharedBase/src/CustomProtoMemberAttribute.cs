@@ -14,7 +14,6 @@ namespace At.Soldera.Sms2.Shared.Base
         public CustomProtoMemberAttribute(int order)
             : this(order, false)
         {
-            Order = order;
         }
 
         public CustomProtoMemberAttribute(bool isRequired)

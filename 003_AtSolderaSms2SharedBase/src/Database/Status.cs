@@ -24,7 +24,7 @@ namespace At.Soldera.Sms2.Shared.Base.Database
             Guid subId = new Guid(),
             IReadOnlyCollection<Exception> exceptions = null,
             IReadOnlyCollection<string> stringexceptions = null,
-            string StringException = null)
+            string stringException = null)
         {
             this.Id = id;
             this.SubId = subId;
@@ -43,8 +43,8 @@ namespace At.Soldera.Sms2.Shared.Base.Database
             } 
             
 
-            if (!string.IsNullOrWhiteSpace(StringException)){
-                list.Add(StringException);
+            if (!string.IsNullOrWhiteSpace(stringException)){
+                list.Add(stringException);
             }
             
             this.Exceptions = list.ToArray();
