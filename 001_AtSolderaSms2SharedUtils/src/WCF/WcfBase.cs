@@ -278,7 +278,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
 
             if (!this.addresses.Any())
             {
-                this.addresses.Add(WcfBase<TClient>.LocalhostIp);
+                this.addresses.Add(LocalhostIp);
             }
 
             // all IPV4 of this machine
@@ -286,7 +286,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             var addressesLocalhost = Dns.GetHostAddresses(hostName);
 
             var curAddresses = addressesLocalhost.Select(ha => ha.ToString())
-                .Union(new[] { WcfBase<TClient>.LocalhostIp, "localhost", hostName }).ToList();
+                .Union(new[] { LocalhostIp, "localhost", hostName }).ToList();
 
             // Remove my ips (LocalhostIp, localhost, current addresses) from the given ip List
             var ownOurListIps = this.addresses.Join(curAddresses, ad => ad, own => own, (ad, own) => ad, StringComparer.OrdinalIgnoreCase).ToList();
@@ -302,15 +302,15 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 this.addresses.Clear();
 
                 // FIRST: now add NetPipe and LocalhostIp from us
-                this.addresses.Add(WcfBase<TClient>.LocalhostPipe);
-                this.addresses.Add(WcfBase<TClient>.LocalhostIp);
+                this.addresses.Add(LocalhostPipe);
+                this.addresses.Add(LocalhostIp);
 
                 // THEN ADD every aother address which does not belong to me
                 foreach (string @own in remainingAddresses)
                 {
                     this.addresses.Add(@own);
-                    this.addresses.Add(WcfBase<TClient>.LocalhostPipe);
-                    this.addresses.Add(WcfBase<TClient>.LocalhostIp);
+                    this.addresses.Add(LocalhostPipe);
+                    this.addresses.Add(LocalhostIp);
                 }
             }
 
@@ -337,7 +337,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
         /// </summary>
         public void Dispose()
         {
-            WcfBase<TClient>.Logger.Info("Disposing server proxy");
+            Logger.Info("Disposing server proxy");
             this.disposing = true;
 
             if (server == null)
@@ -367,7 +367,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 }
                 catch (Exception exc)
                 {
-                    WcfBase<TClient>.Logger.Debug("Exception on disposing", exc);
+                    Logger.Debug("Exception on disposing", exc);
                 }
 
                 this.CloseProxy();
@@ -391,7 +391,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             // close proxy
             try
             {
-                WcfBase<TClient>.Logger.Info("Closing the server proxy");
+                Logger.Info("Closing the server proxy");
 
                 // abort
                 var obj = this.server as IChannel;
@@ -419,7 +419,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
             }
             catch (Exception exc)
             {
-                WcfBase<TClient>.Logger.Error("Exception when closing the server proxy", exc);
+                Logger.Error("Exception when closing the server proxy", exc);
             }
 
             this.server = null;
@@ -441,7 +441,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 this.currentAddressIndex = 0;
             }
 
-            WcfBase<TClient>.Logger.Trace("Creating the server proxy");
+            Logger.Trace("Creating the server proxy");
 
             // built for each proxy: the next address may need another binding, and Mono disposes the inner
             // factory with a channel that failed
@@ -457,7 +457,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 uri = WcfHelper.GetMessageQueueUri(this.Config.MessageQueuePeer);
                 this.Endpoint = WcfHelper.GetMessageQueueEndpoint(this.Config.MessageQueuePeer);
 
-                WcfBase<TClient>.Logger.InfoFormat("Open Messagequeue endpoint {0} on {1}",
+                Logger.InfoFormat("Open Messagequeue endpoint {0} on {1}",
                                                            uri.ToString(),
                                                            WcfHelper.InfoMessageQueueBinding(this.Config.MessageQueuePeer));
 
@@ -471,7 +471,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
 
                 if (factory == null)
                 {
-                    if (this.addresses[this.currentAddressIndex].Equals(WcfBase<TClient>.LocalhostPipe))
+                    if (this.addresses[this.currentAddressIndex].Equals(LocalhostPipe))
                     {
                         // use .net.pipe
 
@@ -538,7 +538,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                             this.svcName));
                     }
 
-                    WcfBase<TClient>.Logger.InfoFormat(
+                    Logger.InfoFormat(
                         "Creating the server proxy {0}{1}",
                         uri,
                         encryptionMode == WcfEncryptionMode.Encrypted ? " E" : string.Empty);
@@ -596,19 +596,19 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                         obj.Faulted += this.InnerChannelFaulted;
                     }
                 });
-                WcfBase<TClient>.Logger.InfoFormat(
+                Logger.InfoFormat(
                     "Creating the channel to {1}{2} in own thread {0} ... ",
                     task.Id,
                     this.Endpoint.Uri,
                     this.encryptionMode == WcfEncryptionMode.Encrypted ? " E" : string.Empty);
                 task.Start(TaskScheduler.Default);
-                WcfBase<TClient>.Logger.TraceFormat("Waiting for {0} to finish starts !", task.Id);
+                Logger.TraceFormat("Waiting for {0} to finish starts !", task.Id);
                 task.Wait();
-                WcfBase<TClient>.Logger.InfoFormat("Channel creation task {0} finished", task.Id);
+                Logger.InfoFormat("Channel creation task {0} finished", task.Id);
             }
             else
             {
-                WcfBase<TClient>.Logger.InfoFormat(
+                Logger.InfoFormat(
                     "Creating the channel to {1}{2} in 'normal' thread {0} ... ",
                     Thread.CurrentThread.Name,
                     this.Endpoint.Uri,
@@ -638,7 +638,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 return;
             }
 
-            WcfBase<TClient>.Logger.DebugFormatFast("WCF Channel to {0} faulted", this.Endpoint.Uri);
+            Logger.DebugFormatFast("WCF Channel to {0} faulted", this.Endpoint.Uri);
             // the open timer uses the server under the same lock
             lock (this)
             {
@@ -668,7 +668,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 return;
             }
 
-            WcfBase<TClient>.Logger.DebugFormatFast("WCF Channel to {0} closed", this.Endpoint.Uri);
+            Logger.DebugFormatFast("WCF Channel to {0} closed", this.Endpoint.Uri);
             this.HandleOnlineChanged();
 
             if (this.ShallReconnect)
@@ -689,7 +689,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
         /// <param name="e">the event args</param>
         private void InnerChannelOpened(object sender, EventArgs e)
         {   
-            WcfBase<TClient>.Logger.DebugFormatFast("WCF Channel to {0} opened", this.Endpoint.Uri);
+            Logger.DebugFormatFast("WCF Channel to {0} opened", this.Endpoint.Uri);
             this.HandleOnlineChanged();
         }
 
@@ -712,33 +712,33 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
 
             this.openTimer.Change(-1, -1);
 
-            Interlocked.Increment(ref WcfBase<TClient>.pending);
+            Interlocked.Increment(ref pending);
 
             try
             {
                 lock (this)
                 {
-                    Interlocked.Decrement(ref WcfBase<TClient>.pending);
-                    WcfBase<TClient>.Logger.TraceFast("Checking WCF Channel ...");
+                    Interlocked.Decrement(ref pending);
+                    Logger.TraceFast("Checking WCF Channel ...");
 
-                    var obj1 = server as IChannel;
+                    var channel = server as IChannel;
 
-                    if (obj1 == null)
+                    if (channel == null)
                     {
-                        WcfBase<TClient>.Logger.DebugFast("WCF Channel was empty.");
+                        Logger.DebugFast("WCF Channel was empty.");
                         if (!this.ShallReconnect)
                         {
                             return;
                         }
 
                         try { this.CreateProxy(); }
-                        catch (Exception exc) { WcfBase<TClient>.Logger.DebugFast("Creating the server proxy", exc); return; }
-                        obj1 = (IChannel)server;
+                        catch (Exception exc) { Logger.DebugFast("Creating the server proxy", exc); return; }
+                        channel = (IChannel)server;
                     }
 
-                    WcfBase<TClient>.Logger.TraceFormatFast("WCF Channel to {0} is in State {1}.", this.Endpoint.Uri, obj1.State);
+                    Logger.TraceFormatFast("WCF Channel to {0} is in State {1}.", this.Endpoint.Uri, channel.State);
 
-                    if (obj1.State == CommunicationState.Opened && this.SendEcho)
+                    if (channel.State == CommunicationState.Opened && this.SendEcho)
                     {
                         if (++this.echoTimer >= this.EchoTimerValueMax)
                         {
@@ -759,30 +759,30 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                             }
                             catch (Exception exc)
                             {
-                                WcfBase<TClient>.Logger.WarnFast("Server.Echo", exc);
+                                Logger.WarnFast("Server.Echo", exc);
 
                                 // a channel that stays open after a failed call (Mono) reconnects as a faulted one
-                                try { this.InnerChannelFaulted(obj1, EventArgs.Empty); }
-                                catch (Exception exc1) { WcfBase<TClient>.Logger.DebugFast("Creating the server proxy", exc1); }
+                                try { this.InnerChannelFaulted(channel, EventArgs.Empty); }
+                                catch (Exception exc1) { Logger.DebugFast("Creating the server proxy", exc1); }
                             }
                         }
                     }
 
-                    if (obj1.State == CommunicationState.Created)
+                    if (channel.State == CommunicationState.Created)
                     {
                         try
                         {
-                            WcfBase<TClient>.Logger.DebugFormatFast(
+                            Logger.DebugFormatFast(
                                 "Trying to open the session for {0}{1}",
                                 this.Endpoint.Uri,
                                 encryptionMode == WcfEncryptionMode.Encrypted ? " E" : string.Empty);
 
                             var r = this.server.OpenSession();
-                            WcfBase<TClient>.Logger.InfoFormatFast("WCF session opened: {0}", r);
+                            Logger.InfoFormatFast("WCF session opened: {0}", r);
                         }
                         catch (Exception exc)
                         {
-                            WcfBase<TClient>.Logger.WarnFast(
+                            Logger.WarnFast(
                                 string.Format(
                                 "Error while opening session for {0}{1}",
                                 this.Endpoint.Uri,
@@ -791,14 +791,14 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
 
                             try
                             {
-                                obj1.Open(TimeSpan.FromMilliseconds(this.reconnectTimeout));
+                                channel.Open(TimeSpan.FromMilliseconds(this.reconnectTimeout));
 
                                 var r = this.server.OpenSession();
-                                WcfBase<TClient>.Logger.InfoFormatFast("WCF session opened: {0}", r);
+                                Logger.InfoFormatFast("WCF session opened: {0}", r);
                             }
                             catch (Exception exc1)
                             {
-                                WcfBase<TClient>.Logger.DebugFast("Server.Open", exc1);
+                                Logger.DebugFast("Server.Open", exc1);
                             }
                         }
                     }
@@ -875,7 +875,7 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                     () =>
                  {
                      var online = this.IsOnline;
-                     WcfBase<TClient>.Logger.DebugFormatFast(
+                     Logger.DebugFormatFast(
                          "Session for {0}{2} is now {1}",
                          this.Endpoint.Uri,
                          online ? "online" : "offline",
