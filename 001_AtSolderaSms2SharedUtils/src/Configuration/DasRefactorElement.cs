@@ -18,17 +18,17 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
         {
             get
             {
-                bool SupportsGTIN = false;
+                bool ret = false;
                 try
                 {
                     // The indexer returns the converted attribute value, or the declared default
                     // false when the attribute is absent.
-                    SupportsGTIN = (bool)this["useNew"];
+                    ret = (bool)this["useNew"];
                 }
                 catch (Exception ex)
                 {
                 }
-                return SupportsGTIN;
+                return ret;
             }
             set { this["useNew"] = value; }
         }
