@@ -618,10 +618,10 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx {
 
                 // create field query keys, remove duplicates and sort results                                            
                 var field = string.Format("{0}_value", name.ToLower());
-                var result1 = Enumerable.Range(0, hits.TotalHits)
+                var values = Enumerable.Range(0, hits.TotalHits)
                                        .Select(i => this.Searcher.Doc(hits.ScoreDocs[i].Doc).Get(field)).Distinct()
                                        .OrderBy(i => i);
-                return result1.ToList();                                                       
+                return values.ToList();                                                       
             });
 
             return new ListResult<string>(result.Value, result.Value.Count, result.Duration);

@@ -58,9 +58,9 @@ namespace At.Soldera.Sms2.Shared.Utils.Observable
                 observersTmp = observers.ToArray();
             }
 
-            foreach (var donIt in observersTmp)
+            foreach (var observer in observersTmp)
             {
-                donIt.OnNext(element);
+                observer.OnNext(element);
             }
         }
 
@@ -72,9 +72,9 @@ namespace At.Soldera.Sms2.Shared.Utils.Observable
                 observersTmp = observers.ToArray();
             }
 
-            foreach (var donIt in observersTmp)
+            foreach (var observer in observersTmp)
             {
-                donIt.OnCompleted();
+                observer.OnCompleted();
             }
         }
 
@@ -86,9 +86,9 @@ namespace At.Soldera.Sms2.Shared.Utils.Observable
                 observersTmp = observers.ToArray();
             }
 
-            foreach (var donIt in observersTmp)
+            foreach (var observer in observersTmp)
             {
-                donIt.OnError(error);
+                observer.OnError(error);
             }
         }
     }

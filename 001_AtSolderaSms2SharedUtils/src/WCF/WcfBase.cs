@@ -289,12 +289,12 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 .Union(new[] { LocalhostIp, "localhost", hostName }).ToList();
 
             // Remove my ips (LocalhostIp, localhost, current addresses) from the given ip List
-            var ownOurListIps = this.addresses.Join(curAddresses, ad => ad, own => own, (ad, own) => ad, StringComparer.OrdinalIgnoreCase).ToList();
+            var ownAddressesInList = this.addresses.Join(curAddresses, ad => ad, own => own, (ad, own) => ad, StringComparer.OrdinalIgnoreCase).ToList();
 
             // Remove them - we do not need them !!
-            if (ownOurListIps.Any())
+            if (ownAddressesInList.Any())
             {
-                ownOurListIps.ForEach(ad => this.addresses.Remove(ad));
+                ownAddressesInList.ForEach(ad => this.addresses.Remove(ad));
 
                 // so we should try to connect (NetPipe, LocalhostIp, and so on) ... (to do so, we save first all remaining addreses)
                 var remainingAddresses = this.addresses.ToArray();
@@ -545,11 +545,11 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
 
                     // use client identification
                     var asm = ReflectionExtensions.GetEntryAssembly(null);
-                    var tit = asm != null ? asm.FullName : "n.A";
+                    var assemblyName = asm != null ? asm.FullName : "n.A";
 
                     identity = new DnsEndpointIdentity(this.dnsEndPointIdentifer);
 
-                    ownAddresses[0] = AddressHeader.CreateAddressHeader("ClientProcess", "At.Soldera.Sms2", string.Format("{0}@{1}", tit, Environment.MachineName));
+                    ownAddresses[0] = AddressHeader.CreateAddressHeader("ClientProcess", "At.Soldera.Sms2", string.Format("{0}@{1}", assemblyName, Environment.MachineName));
 
                     this.Endpoint = new EndpointAddress(uri, identity, ownAddresses);
 

@@ -94,8 +94,8 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 {
                     if (key != null)
                     {
-                        var okey = (int)key.GetValue("Start", 0);
-                        usePortSharing = okey == 2 || okey == 3;
+                        var startType = (int)key.GetValue("Start", 0);
+                        usePortSharing = startType == 2 || startType == 3;
                     }
                 }
             }
@@ -131,27 +131,27 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
 
                 if (timeout == 77) //just set for cert channel only rc26-3 automatic sync and add/delete datamatrix reader/checkweigh/printer
                 {
-                    int streamTimeRangeenMinutes = 300;
+                    int maxClockSkewMinutes = 300;
 
                     //Rebinding for certificate: message security, whose symmetric element is tuned below
                     netTcpBinding.Security.Mode = SecurityMode.Message;
                     var messageBinding = new CustomBinding(netTcpBinding);
                     var symmetricSecurity = messageBinding.Elements.Find<SymmetricSecurityBindingElement>();
-                    symmetricSecurity.LocalClientSettings.MaxClockSkew = TimeSpan.FromMinutes(streamTimeRangeenMinutes);
-                    symmetricSecurity.LocalServiceSettings.MaxClockSkew = TimeSpan.FromMinutes(streamTimeRangeenMinutes);
+                    symmetricSecurity.LocalClientSettings.MaxClockSkew = TimeSpan.FromMinutes(maxClockSkewMinutes);
+                    symmetricSecurity.LocalServiceSettings.MaxClockSkew = TimeSpan.FromMinutes(maxClockSkewMinutes);
 
                     SecureConversationSecurityTokenParameters secConvTokParams =
                             (SecureConversationSecurityTokenParameters)
                             symmetricSecurity.ProtectionTokenParameters;
                     var security = secConvTokParams.BootstrapSecurityBindingElement;
-                    security.LocalClientSettings.MaxClockSkew = TimeSpan.FromMinutes(streamTimeRangeenMinutes);
-                    security.LocalServiceSettings.MaxClockSkew = TimeSpan.FromMinutes(streamTimeRangeenMinutes);
+                    security.LocalClientSettings.MaxClockSkew = TimeSpan.FromMinutes(maxClockSkewMinutes);
+                    security.LocalServiceSettings.MaxClockSkew = TimeSpan.FromMinutes(maxClockSkewMinutes);
 
 
-                    var netTcpBindingUrz = string.Format("net.tcp://{0}:{1}/{2}", Dns.GetHostName(), config.ServerPort,
+                    var netTcpBindingUri = string.Format("net.tcp://{0}:{1}/{2}", Dns.GetHostName(), config.ServerPort,
                     config.ServiceName);
-                    Logger.InfoFormat("Openzz NET.TCP endpoint {0}", netTcpBindingUrz);
-                    host.AddServiceEndpoint(typeof(TInterface), messageBinding, netTcpBindingUrz);
+                    Logger.InfoFormat("Openzz NET.TCP endpoint {0}", netTcpBindingUri);
+                    host.AddServiceEndpoint(typeof(TInterface), messageBinding, netTcpBindingUri);
                 }
                 else
                 {

@@ -64,8 +64,8 @@ namespace At.Soldera.Sms2.Shared.Utils.WCF
                 {
                     if (key != null)
                     {
-                        var okey = (int)key.GetValue("Start", 0);
-                        usePortSharing = okey == 2 || okey == 3;
+                        var startType = (int)key.GetValue("Start", 0);
+                        usePortSharing = startType == 2 || startType == 3;
                     }
                 }
             }
