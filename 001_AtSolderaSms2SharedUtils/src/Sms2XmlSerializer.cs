@@ -16,7 +16,7 @@ namespace At.Soldera.Sms2.Shared.Utils {
     /// <summary>
     ///     Helper class for XML serialization and descrialization of objects.
     /// </summary>
-    /// <date>['2013', '9', '26', '17', '2', '31', '613', '']</date>
+    /// <date>2013-09-26 17:02:31.613</date>
     public class Sms2XmlSerializer {
         public static readonly HashSet<string> BuiltInTypes = new HashSet<string> {
             "boolean",

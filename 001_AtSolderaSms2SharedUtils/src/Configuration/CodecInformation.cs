@@ -10,7 +10,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
         /// 
         /// Pckage Identifier: 20410.
         /// </summary>
-        /// <date>['2014', '3', '7', '16', '53', '4', '593', '']</date>
+        /// <date>2014-03-07 16:53:04.593</date>
         H264 = 20410,
 
         /// <summary>
@@ -18,7 +18,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
         /// 
         /// Pckage Identifier: 20400.
         /// </summary>
-        /// <date>['2014', '3', '7', '16', '53', '4', '603', '']</date>
+        /// <date>2014-03-07 16:53:04.603</date>
         MPEG4 = 20400,
 
         /// <summary>

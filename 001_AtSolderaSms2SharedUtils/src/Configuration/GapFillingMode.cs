@@ -3,7 +3,7 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
     /// <summary>
     /// Gap filling determines how missing frames will be filled.
     /// </summary>
-    /// <date>['2014', '3', '10', '15', '38', '37', '428', '']</date>
+    /// <date>2014-03-10 15:38:37.428</date>
     public enum GapFillingMode
     {
         /// <summary>
