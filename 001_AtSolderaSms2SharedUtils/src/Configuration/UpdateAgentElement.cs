@@ -103,13 +103,13 @@ namespace At.Soldera.Sms2.Shared.Utils.Configuration
 		/// Do not backup at all if it is 0.
 		/// Default is 7 Days.
 		/// </summary>
-		[ConfigurationProperty("preserveBackup", IsRequired = false, DefaultValue = 7)]
+		[ConfigurationProperty("preserveBackup", IsRequired = false, DefaultValue = Constants.PreserveBackupDefault)]
 		public int PreserveBackup
 		{
 			// Negative values are clamped to 0, which the summary defines as no backup, so -3
 			// reads as 0. If reading or casting the stored value throws, the getter returns 7
 			// rather than the exception.
-			get { try { var i = (int)this["preserveBackup"]; return i < 0 ? 0 : i; } catch (Exception) { return 7; } }
+			get { try { var i = (int)this["preserveBackup"]; return i < 0 ? 0 : i; } catch (Exception) { return Constants.PreserveBackupDefault; } }
 			set { this["preserveBackup"] = value; }
 		}
 
