@@ -1,14 +1,14 @@
 using System;
 
 namespace At.Soldera.Sms2.Shared.Utils
-/// Duration represents the time span since its erection.
-/// It uses a non-monotonic clock for counting.
-/// This class is thread-safe,
-/// slightly imprecise (because of its non-monotonic clock raster),
-/// and
-/// provides convenience methods for measuring life-times of algorithms.
-///
 {
+	/// Duration represents the time span since its erection.
+	/// It uses a non-monotonic clock for counting.
+	/// This class is thread-safe,
+	/// slightly imprecise (because of its non-monotonic clock raster),
+	/// and
+	/// provides convenience methods for measuring life-times of algorithms.
+	///
 	public class Duration
 	{
 		private volatile uint start;
@@ -19,7 +19,7 @@ namespace At.Soldera.Sms2.Shared.Utils
 			get
 			{
 				uint actu = (uint) Environment.TickCount;
-				uint prev = (uint) this.start;
+				uint prev = this.start;
 				// start is valid for 49 days after its assignment
 				uint diff = actu < prev ? ~(prev - actu) + 1 : actu - prev;
 				int diffN = (int) diff;

@@ -106,7 +106,7 @@ namespace At.Soldera.Sms2.Shared.Utils
         public static string ParseString(Dictionary<string, string> properties, string propKey, string defaultValue)
         {
             string val;
-            return !properties.TryGetValue(propKey, out val) ? (string) defaultValue : val;
+            return !properties.TryGetValue(propKey, out val) ? defaultValue : val;
         }
 
         public static object ParseEnum(Dictionary<string, string> properties, string propKey, Type enumType,

@@ -170,7 +170,7 @@ namespace At.Soldera.Sms2.Shared.Utils.LuceneEx
             }
             else if (criterion is FilterCriterion)
             {
-                filter.RootCriterion = (CriterionBase)criterion;
+                filter.RootCriterion = criterion;
             }
             else
             {
