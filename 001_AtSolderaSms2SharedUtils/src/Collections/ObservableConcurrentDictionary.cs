@@ -108,26 +108,26 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections
             add
             {
                 NotifyCollectionChangedEventHandler handler = this._collectionChangedEventHandler;
-                NotifyCollectionChangedEventHandler handler2;
+                NotifyCollectionChangedEventHandler previous;
                 do
                 {
-                    handler2 = handler;
-                    NotifyCollectionChangedEventHandler value2 = (NotifyCollectionChangedEventHandler)Delegate.Combine(handler2, value);
-                    handler = Interlocked.CompareExchange<NotifyCollectionChangedEventHandler>(ref this._collectionChangedEventHandler, value2, handler2);
+                    previous = handler;
+                    NotifyCollectionChangedEventHandler newValue = (NotifyCollectionChangedEventHandler)Delegate.Combine(previous, value);
+                    handler = Interlocked.CompareExchange(ref this._collectionChangedEventHandler, newValue, previous);
                 }
-                while (handler != handler2);
+                while (handler != previous);
             }
             remove
             {
                 NotifyCollectionChangedEventHandler handler = this._collectionChangedEventHandler;
-                NotifyCollectionChangedEventHandler handler2;
+                NotifyCollectionChangedEventHandler previous;
                 do
                 {
-                    handler2 = handler;
-                    NotifyCollectionChangedEventHandler value2 = (NotifyCollectionChangedEventHandler)Delegate.Remove(handler2, value);
-                    handler = Interlocked.CompareExchange<NotifyCollectionChangedEventHandler>(ref this._collectionChangedEventHandler, value2, handler2);
+                    previous = handler;
+                    NotifyCollectionChangedEventHandler newValue = (NotifyCollectionChangedEventHandler)Delegate.Remove(previous, value);
+                    handler = Interlocked.CompareExchange(ref this._collectionChangedEventHandler, newValue, previous);
                 }
-                while (handler != handler2);
+                while (handler != previous);
             }
         }
 
@@ -139,26 +139,26 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections
             add
             {
                 PropertyChangedEventHandler handler = this._propertyChangedEventHandler;
-                PropertyChangedEventHandler handler2;
+                PropertyChangedEventHandler previous;
                 do
                 {
-                    handler2 = handler;
-                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(handler2, value);
-                    handler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChangedEventHandler, value2, handler2);
+                    previous = handler;
+                    PropertyChangedEventHandler newValue = (PropertyChangedEventHandler)Delegate.Combine(previous, value);
+                    handler = Interlocked.CompareExchange(ref this._propertyChangedEventHandler, newValue, previous);
                 }
-                while (handler != handler2);
+                while (handler != previous);
             }
             remove
             {
                 PropertyChangedEventHandler handler = this._propertyChangedEventHandler;
-                PropertyChangedEventHandler handler2;
+                PropertyChangedEventHandler previous;
                 do
                 {
-                    handler2 = handler;
-                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(handler2, value);
-                    handler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChangedEventHandler, value2, handler2);
+                    previous = handler;
+                    PropertyChangedEventHandler newValue = (PropertyChangedEventHandler)Delegate.Remove(previous, value);
+                    handler = Interlocked.CompareExchange(ref this._propertyChangedEventHandler, newValue, previous);
                 }
-                while (handler != handler2);
+                while (handler != previous);
             }
         }
 
@@ -339,19 +339,19 @@ namespace At.Soldera.Sms2.Shared.Utils.Collections
 
         private void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
-            NotifyCollectionChangedEventHandler handler1 = Interlocked.CompareExchange<NotifyCollectionChangedEventHandler>(ref this._collectionChangedEventHandler, null, null);
-            if (handler1 != null)
+            NotifyCollectionChangedEventHandler handler = Interlocked.CompareExchange(ref this._collectionChangedEventHandler, null, null);
+            if (handler != null)
             {
-                handler1(this, e);
+                handler(this, e);
             }
         }
 
         private void NotifyPropertyChanged(string name)
         {
-            PropertyChangedEventHandler handler1 = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChangedEventHandler, null, null);
-            if (handler1 != null)
+            PropertyChangedEventHandler handler = Interlocked.CompareExchange(ref this._propertyChangedEventHandler, null, null);
+            if (handler != null)
             {
-                handler1(this, new PropertyChangedEventArgs(name));
+                handler(this, new PropertyChangedEventArgs(name));
             }
         }
         #endregion Private Methods
